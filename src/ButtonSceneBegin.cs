@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using Facebook.Unity;
-using UnityEngine.Advertisements;
 
 /// <summary>
 /// Menu scene input handler: raycasts clicks into the scene, drives the quit and gift pop-ups, map
