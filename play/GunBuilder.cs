@@ -274,7 +274,7 @@ public static class GunBuilder
 		fields = Append(fields,
 			"levelIndex", 4,
 			"obj_fired", fired,
-			"speedMoveCartrigde", 10f,
+			"speedMoveCartrigde", 60f,
 			"tex_Fired", texFired,
 			"spriteFire", Build.Sprite("Item6Fire"),
 			"spriteNormal", picture.GetComponent<SpriteRenderer>().sprite,

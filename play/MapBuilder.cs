@@ -41,7 +41,7 @@ public static class MapBuilder
 				area.AddComponent<BoxCollider2D>().size = r.size;
 			}
 			Vector3[] points = PathPoints(map);
-			Build.Add<EnemyMoveController>(Build.Obj("EnemyMoveController", root.transform),
+			Build.Add<EnemyMoveController>(Build.Obj("EnemyMoveController", root.transform, -30f, 0f),
 				"dataMap", creatMap.dataMap, "enemyObject", enemies, "lis_PosPath", new List<Vector3>(points),
 				"alarmIndex", points.Length * 4 / 5, "landPutFireCracker", land);
 			maps[map - 1] = EngineHost.Prefab(root);

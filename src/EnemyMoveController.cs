@@ -163,7 +163,8 @@ public class EnemyMoveController : MonoBehaviour
 
 	private void CreatEnemy(int sort, float timeDelay)
 	{
-		GameObject obj = Instantiate(enemyObject[sort - 1], lis_PosPath[0], Quaternion.Euler(0f, 0f, -90f + lis_RotateZ[0])) as GameObject;
+		// Enemies wait off the map, where this controller stands, until they set off along the path.
+		GameObject obj = Instantiate(enemyObject[sort - 1], transform.position, Quaternion.Euler(0f, 0f, -90f + lis_RotateZ[0])) as GameObject;
 		obj.transform.SetParent(transform);
 		Enemy enemy = obj.GetComponent<Enemy>();
 		enemy.pos_Lis = lis_PosPath;

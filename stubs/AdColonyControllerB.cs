@@ -1,6 +1,7 @@
 // Stand-in for the game's AdColony rewarded-video plug-in class (AdColonyControllerB): the video is
 // ready once the time given to SetTimeLoad has passed; showing it is reported and pays the reward
 // through addDele.
+using System.Collections;
 using UnityEngine;
 
 public class AdColonyControllerB : MonoBehaviour
@@ -61,9 +62,16 @@ public class AdColonyControllerB : MonoBehaviour
 		}
 		isLoading = false;
 		EngineHost.Report("Ad: rewarded video");
-		if (addDele != null)
+		StartCoroutine(Reward(addDele));
+	}
+
+	/// <summary>The reward comes once the video has played (the next frame), as the plug-in's callback does.</summary>
+	IEnumerator Reward(AddDelegate reward)
+	{
+		yield return null;
+		if (reward != null)
 		{
-			addDele();
+			reward();
 		}
 	}
 }
