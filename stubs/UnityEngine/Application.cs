@@ -8,20 +8,12 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum NetworkReachability { NotReachable = 0, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
 		/// <summary>The online switch (set by the host); read by WWW and the ad stand-in.</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isMobilePlatform { get { return true; } }
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
-		public static string version { get { return "1.0"; } }
 
 		/// <summary>Queues the scene's load at frame end.</summary>
 		public static void LoadLevel(string name)
@@ -32,8 +24,6 @@ namespace UnityEngine
 		}
 		public static void LoadLevel(int index) { EngineHost.QueueLoad(index); }
 		public static int loadedLevel { get { return EngineHost.sceneIndex; } }
-		public static string loadedLevelName { get { return EngineHost.sceneName; } }
-		public static int levelCount { get { return EngineHost.SceneCount; } }
 
 		public static void OpenURL(string url) { EngineHost.Report("OpenURL: " + url); }
 		public static void Quit()
@@ -50,18 +40,10 @@ namespace UnityEngine
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
-		/// <summary>Nothing to flush: the host writes the file (SaveFile) when it chooses.</summary>
-		public static void Save() { }
 
 		internal static void ResetAll() { values.Clear(); }
 
@@ -118,51 +100,26 @@ namespace UnityEngine
 	public static class Debug
 	{
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { EngineHost.Log?.Invoke(Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-		public static void LogWarning(object message) { EngineHost.Log?.Invoke("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message) { EngineHost.Log?.Invoke("Error: " + Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-		public static void LogException(Exception exception) { EngineHost.Log?.Invoke("Exception: " + exception); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-		public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	/// <summary>A web request that goes nowhere: done one frame after it was made; error "no internet" when offline.</summary>
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly long made = EngineHost.step;
 		readonly string failure;
 		public WWW(string url)
 		{
-			this.url = url;
 			failure = Application.internetReachability == NetworkReachability.NotReachable ? "no internet" : null;
 		}
-		public WWW(string url, byte[] postData) : this(url) { }
-		public string url { get; }
 		public bool isDone { get { return EngineHost.step > made; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? failure : null; } }
-		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
-		public Texture2D texture { get { return new Texture2D(4, 4); } }
-		public void Dispose() { }
 	}
 
 	/// <summary>A Java object on a phone whose installed apps are AndroidJavaClass.installedPackages: enough for the
 	/// UnityPlayer.currentActivity -> getPackageManager -> getInstalledPackages -> size/get -> packageName chain.</summary>
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal readonly string className;
 		internal object payload;
@@ -170,15 +127,9 @@ namespace UnityEngine
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 		static AndroidJavaObject Make(string className, object payload) { return new AndroidJavaObject(className) { payload = payload }; }
 
-		public void Call(string methodName, params object[] args) { Answer(methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Answer(methodName, args)); }
-		public void CallStatic(string methodName, params object[] args) { Answer(methodName, args); }
-		public T CallStatic<T>(string methodName, params object[] args) { return As<T>(Answer(methodName, args)); }
 		public T Get<T>(string fieldName) { return As<T>(Field(fieldName)); }
 		public T GetStatic<T>(string fieldName) { return As<T>(Field(fieldName)); }
-		public void Set<T>(string fieldName, T val) { }
-		public void SetStatic<T>(string fieldName, T val) { }
-		public void Dispose() { }
 
 		static T As<T>(object v)
 		{
@@ -230,22 +181,12 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+		internal Scene(string name) { this.name = name; }
 		public string name { get; }
-		public int buildIndex { get; }
-		public bool isLoaded { get { return buildIndex >= 0; } }
-		public string path { get { return "Assets/" + name + ".unity"; } }
-		public bool IsValid() { return buildIndex >= 0; }
 	}
-
-	public enum LoadSceneMode { Single = 0, Additive = 1 }
 
 	public static class SceneManager
 	{
-		public static Scene GetActiveScene() { return new Scene(EngineHost.sceneName, EngineHost.sceneIndex); }
-		/// <summary>Queues the load at frame end, as Application.LoadLevel does.</summary>
-		public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
-		public static int sceneCountInBuildSettings { get { return EngineHost.SceneCount; } }
+		public static Scene GetActiveScene() { return new Scene(EngineHost.sceneName); }
 	}
 }

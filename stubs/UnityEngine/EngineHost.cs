@@ -86,7 +86,6 @@ namespace UnityEngine
 			if (i >= 0) scenes[i] = (name, build);
 			else scenes.Add((name, build));
 		}
-		internal static int SceneCount { get { return scenes.Count; } }
 		internal static int SceneIndexOf(string name) { return scenes.FindIndex(s => s.name == name); }
 
 		/// <summary>Loads now: destroys every object not kept by DontDestroyOnLoad, runs the builder, then Awakes
@@ -116,7 +115,6 @@ namespace UnityEngine
 			Compact();
 			sceneIndex = index;
 			sceneName = scenes[index].name;
-			Time.levelStart = Time.timeD;
 			int firstId = Object.LastId;
 			building++;
 			try { scenes[index].build(); }
@@ -157,9 +155,6 @@ namespace UnityEngine
 
 		// ---- frames ----
 
-		public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
-		public static void Seconds(float realSeconds) { Frames((int)Math.Ceiling(realSeconds * 60.0 - 1e-6)); }
-
 		/// <summary>One frame of 1/60 s.</summary>
 		public static void Frame()
 		{
@@ -170,12 +165,10 @@ namespace UnityEngine
 				Input.BeginFrame();
 				foreach (MonoBehaviour mb in behaviours.ToArray())
 					if (!mb.started && Runs(mb)) { mb.started = true; Messages.Call(mb, "Start"); }
-				if (Time.timeScale > 0f) Pass("FixedUpdate");
 				MouseEvents();
 				Pass("Update");
 				foreach (Coroutine c in coroutines.ToArray()) if (c.ReadyInFrame()) c.Resume();
 				RunTimers();
-				Pass("LateUpdate");
 				MoveBodies();
 				Triggers();
 				inEndOfFrame = true;
@@ -216,10 +209,6 @@ namespace UnityEngine
 					}
 				}
 			}
-			else if (Input.GetMouseButton(0) && mouseTarget)
-			{
-				Deliver(mouseTarget, "OnMouseDrag", null);
-			}
 			if (Input.GetMouseButtonUp(0))
 			{
 				if (mouseTarget) Deliver(mouseTarget, "OnMouseUp", null);
@@ -238,14 +227,12 @@ namespace UnityEngine
 			float dt = Time.deltaTime;
 			foreach (Rigidbody2D rb in bodies2D.ToArray())
 			{
-				if (rb.destroyed || !rb.simulated || !rb.go.activeInHierarchy) continue;
-				if (rb.drag > 0f) rb.velocity *= 1f / (1f + dt * rb.drag);
+				if (rb.destroyed || !rb.go.activeInHierarchy) continue;
 				if (rb.velocity.x != 0f || rb.velocity.y != 0f)
 				{
 					Vector3 p = rb.transform.position;
 					rb.transform.position = new Vector3(p.x + rb.velocity.x * dt, p.y + rb.velocity.y * dt, p.z);
 				}
-				if (rb.angularVelocity != 0f) rb.transform.Rotate(0f, 0f, rb.angularVelocity * dt, Space.World);
 			}
 		}
 
@@ -305,9 +292,6 @@ namespace UnityEngine
 			if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract)
 				throw new ArgumentException("AddComponent: " + type + " is not a component type");
 			if (type == typeof(Transform)) return g.tr;
-			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (t != null && g.GetComponent(t) is null) AddComponent(g, t);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = g;
 			g.components.Add(c);
@@ -323,7 +307,6 @@ namespace UnityEngine
 		{
 			mb.awoken = true;
 			Messages.Call(mb, "Awake");
-			if (mb.enabled && !mb.destroyed && mb.go.activeInHierarchy) Messages.Call(mb, "OnEnable");
 		}
 
 		/// <summary>After activeSelf or the parent changed: Awake/OnEnable or OnDisable (and coroutines stopped) where the
@@ -351,8 +334,7 @@ namespace UnityEngine
 				if (c.destroyed) continue;
 				if (c is MonoBehaviour mb)
 				{
-					if (!mb.awoken) { if (building == 0) AwakeBehaviour(mb); }
-					else if (mb.enabled) Messages.Call(mb, "OnEnable");
+					if (!mb.awoken && building == 0) AwakeBehaviour(mb);
 				}
 				else if (c is Animator an && building == 0) an.OnBecameActive();
 			}
@@ -362,19 +344,9 @@ namespace UnityEngine
 		{
 			foreach (Component c in g.components.ToArray())
 			{
-				if (c is MonoBehaviour mb)
-				{
-					StopCoroutines(mb);
-					if (mb.awoken && mb.enabled) Messages.Call(mb, "OnDisable");
-				}
+				if (c is MonoBehaviour mb) StopCoroutines(mb);
 				else if (c is AudioSource src) src.Stop();
 			}
-		}
-
-		internal static void EnabledChanged(Behaviour b)
-		{
-			if (b is MonoBehaviour mb && mb.awoken && !mb.destroyed && !mb.go.isAsset && mb.go.activeNotified)
-				Messages.Call(mb, mb.enabled ? "OnEnable" : "OnDisable");
 		}
 
 		internal static void QueueDestroy(Object obj, float t)
@@ -423,11 +395,6 @@ namespace UnityEngine
 			if (!(c is MonoBehaviour mb)) return;
 			StopCoroutines(mb);
 			CancelTimers(mb, null);
-			if (mb.awoken && !mb.go.isAsset)
-			{
-				if (mb.enabled && mb.go.activeNotified) Messages.Call(mb, "OnDisable");
-				Messages.Call(mb, "OnDestroy");
-			}
 		}
 
 		static void Compact()
@@ -446,7 +413,7 @@ namespace UnityEngine
 
 		// ---- coroutines and timers ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (mb.destroyed || mb.go is null || !mb.go.activeInHierarchy || mb.go.isAsset)
@@ -454,7 +421,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine(mb, routine, methodName);
+			var co = new Coroutine(mb, routine);
 			coroutines.Add(co);
 			co.Resume();
 			return co;
@@ -485,10 +452,6 @@ namespace UnityEngine
 		{
 			foreach (Timer t in timers)
 				if (ReferenceEquals(t.owner, owner) && t.action == null && (name == null || t.name == name)) t.dead = true;
-		}
-		internal static bool HasTimer(Component owner, string name)
-		{
-			return timers.Any(t => !t.dead && ReferenceEquals(t.owner, owner) && t.action == null && (name == null || t.name == name));
 		}
 
 		static void RunTimers()
@@ -533,7 +496,7 @@ namespace UnityEngine
 
 		/// <summary>Deep copy of a GameObject (or of a component's GameObject) with children and components; fields
 		/// pointing into the copied hierarchy point at the copies. Lists and arrays are copied.</summary>
-		internal static Object Instantiate(Object original, Transform parent, bool hasPose, Vector3 pos, Quaternion rot, bool worldStays)
+		internal static Object Instantiate(Object original, bool hasPose, Vector3 pos, Quaternion rot)
 		{
 			if (original is null || original.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.go;
@@ -550,19 +513,11 @@ namespace UnityEngine
 				if (o is Component c && !(c is Transform)) FixFields(c, map, 0);
 			root.name = src.name + "(Clone)";
 			Transform rt = root.tr, st = src.tr;
-			if (parent is not null)
-			{
-				rt.parentT = parent;
-				parent.children.Add(rt);
-				if (hasPose) { rt.position = pos; rt.rotation = rot; }
-				else if (worldStays) { rt.position = st.position; rt.rotation = st.rotation; rt.localScale = Transform.DivScale(st.lossyScale, parent.lossyScale); }
-			}
-			else if (hasPose) { rt.localPosition = pos; rt.localRotation = rot; }
+			if (hasPose) { rt.localPosition = pos; rt.localRotation = rot; }
 			else { rt.localPosition = st.position; rt.localRotation = st.rotation; }
 
-			bool asset = parent is not null && parent.go.isAsset;
-			Register(root, asset);
-			if (!asset) RefreshActive(root);
+			Register(root, false);
+			RefreshActive(root);
 			return original is Component oc ? (Object)map[oc] : root;
 		}
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -17,51 +17,28 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { w = width; h = height; this.format = format; }
-		public TextureFormat format { get; }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { w = width; h = height; }
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
-		public void SetPixel(int x, int y, Color color) { }
-		public Color GetPixel(int x, int y) { return Color.clear; }
-		public bool Resize(int width, int height) { w = width; h = height; return true; }
-		public bool LoadImage(byte[] data) { return true; }
-		/// <summary>A PNG signature only: the picture is blank.</summary>
-		public byte[] EncodeToPNG() { return new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }; }
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; set; }
-		public Rect rect { get; set; }
-		public Vector2 pivot { get; set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
-		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture is null ? "" : texture.name };
-		}
 	}
 
 	/// <summary>A silent clip: name and length (samples / frequency).</summary>
 	public sealed class AudioClip : Object
 	{
 		public int samples { get; private set; }
-		public int channels { get; private set; }
 		public int frequency { get; private set; }
 		public float length { get { return frequency > 0 ? (float)samples / frequency : 0f; } }
 		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-		}
-		public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-		{
-			return Create(name, lengthSamples, channels, frequency, stream);
+			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
 		}
 	}
 
-	/// <summary>Plays nothing; isPlaying = played, not stopped, active and enabled, with a clip, and (unless looping)
+	/// <summary>Plays nothing; isPlaying = played, not stopped, active and enabled, with a clip, and
 	/// less than the clip's length of real seconds ago.</summary>
 	public class AudioSource : Behaviour
 	{
@@ -69,52 +46,26 @@ namespace UnityEngine
 		double started;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public float time { get { return playing ? (float)(Time.realD - started) : 0f; } }
 
 		public void Play() { playing = true; started = Time.realD; }
-		public void Play(ulong delay) { Play(); }
-		public void PlayDelayed(float delay) { Play(); }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
-		public void UnPause() { playing = true; }
 		public bool isPlaying
 		{
-			get { return playing && isActiveAndEnabled && clip != null && (loop || clip.length <= 0f || Time.realD - started < clip.length); }
+			get { return playing && isActiveAndEnabled && clip != null && (clip.length <= 0f || Time.realD - started < clip.length); }
 		}
 		internal override void OnCloned() { playing = false; }
 	}
 
-	public class Renderer : Component
-	{
-		public bool enabled { get; set; } = true;
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
-		public bool isVisible { get { return enabled && go.activeInHierarchy; } }
-	}
-
-	public class SpriteRenderer : Renderer
+	public class SpriteRenderer : Component
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 	}
 
 	/// <summary>Parameters only. The host's AddEvent stands for a clip's event: when parameter takes value, after delay
@@ -128,17 +79,9 @@ namespace UnityEngine
 		List<ClipEvent> events = new List<ClipEvent>();
 		List<Pending> pending = new List<Pending>();
 
-		public float speed { get; set; } = 1f;
-
 		public void SetBool(string name, bool value) { Set(name, value); }
 		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 		public void SetInteger(string name, int value) { Set(name, value); }
-		public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
-		public void SetFloat(string name, float value) { Set(name, value); }
-		public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-		public void SetTrigger(string name) { parameters[name] = true; Fire(name, true); }
-		public void ResetTrigger(string name) { parameters[name] = false; }
-		public void Play(string stateName) { }
 
 		/// <summary>Host: a clip event (see the class summary).</summary>
 		public void AddEvent(string parameter, object value, float delay, string message)
@@ -207,12 +150,9 @@ namespace UnityEngine.UI
 	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : Graphic
 	{
-		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
 	}
 }

@@ -15,62 +15,33 @@ namespace UnityEngine
 		internal override void OnCloned() { awoken = false; started = false; }
 
 		/// <summary>Runs routine to its first yield now; it goes on each frame while the object is active.</summary>
-		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Messages.Find(GetType(), methodName, value == null ? 0 : 1);
-			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-			{
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			var routine = (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value });
-			return EngineHost.StartCoroutine(this, routine, methodName);
-		}
+		public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in EngineHost.coroutines) if (c.owner == this && c.root == routine) c.Stop();
-		}
-		/// <summary>Stops the coroutines started with StartCoroutine(methodName) (as in Unity).</summary>
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in EngineHost.coroutines) if (c.owner == this && c.methodName == methodName) c.Stop();
-		}
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 
 		/// <summary>Calls methodName after time scaled seconds (also while the object is inactive; not once destroyed).</summary>
 		public void Invoke(string methodName, float time) { EngineHost.AddTimer(this, methodName, time, 0f, false, null); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddTimer(this, methodName, time, repeatRate, true, null); }
-		public void CancelInvoke() { EngineHost.CancelTimers(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelTimers(this, methodName); }
-		public bool IsInvoking() { return EngineHost.HasTimer(this, null); }
-		public bool IsInvoking(string methodName) { return EngineHost.HasTimer(this, methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class YieldInstruction { }
-
 	/// <summary>Waits this many scaled seconds.</summary>
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	/// <summary>Waits until the end of the current frame.</summary>
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForEndOfFrame { }
 
 	/// <summary>A running coroutine: a stack of enumerators and what the top one waits for.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		enum Wait { NextFrame, Seconds, EndOfFrame, Web, Routine }
 
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator root;
-		internal readonly string methodName;
 		internal bool done;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		readonly List<Coroutine> waiters = new List<Coroutine>();
@@ -80,11 +51,9 @@ namespace UnityEngine
 		WWW web;
 		Coroutine awaited;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			root = routine;
-			this.methodName = methodName;
 			stack.Push(routine);
 		}
 

@@ -4,11 +4,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { RequireReceiver = 0 }
 
 	public class UnityException : Exception
 	{
-		public UnityException() { }
 		public UnityException(string message) : base(message) { }
 	}
 
@@ -24,7 +23,6 @@ namespace UnityEngine
 		string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return o is null || o.destroyed; }
@@ -44,8 +42,6 @@ namespace UnityEngine
 		// Destroy at frame end (or t scaled seconds later); children go with their GameObject.
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { EngineHost.QueueDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineHost.DestroyNow(obj); }
 
 		/// <summary>Keeps the whole root hierarchy of target through scene loads.</summary>
 		public static void DontDestroyOnLoad(Object target)
@@ -57,16 +53,10 @@ namespace UnityEngine
 			r.go.keepOnLoad = true;
 		}
 
-		public static Object Instantiate(Object original) { return EngineHost.Instantiate(original, null, false, default, default, true); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Instantiate(original, null, true, position, rotation, true); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return EngineHost.Instantiate(original, parent, true, position, rotation, true); }
-		public static Object Instantiate(Object original, Transform parent) { return EngineHost.Instantiate(original, parent, false, default, default, false); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return EngineHost.Instantiate(original, parent, false, default, default, instantiateInWorldSpace); }
+		public static Object Instantiate(Object original) { return EngineHost.Instantiate(original, false, default, default); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Instantiate(original, true, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 
 		/// <summary>Components (or GameObjects) of type on active scene objects, in creation order.</summary>
 		public static Object[] FindObjectsOfType(Type type)
@@ -85,7 +75,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 	}
 
@@ -101,12 +90,7 @@ namespace UnityEngine
 		string tagName = "Untagged";
 		int layerIndex;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
@@ -148,18 +132,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c)) return c;
 			return null;
 		}
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (Component c in components) if (c is T t) list.Add(t);
-			return list.ToArray();
-		}
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
@@ -173,23 +145,11 @@ namespace UnityEngine
 			foreach (Component c in g.components) if (c is T t) list.Add(t);
 			foreach (Transform child in g.tr.children) Collect(child.go, includeInactive, list);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = tr; t is not null; t = t.parentT)
-			{
-				if (!t.go.activeInHierarchy) continue;
-				T found = t.go.GetComponent<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type componentType) { return EngineHost.AddComponent(this, componentType); }
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		/// <summary>Calls methodName (any visibility) on every MonoBehaviour of this object, if it is active.</summary>
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
@@ -197,22 +157,6 @@ namespace UnityEngine
 			bool received = Messages.SendToObject(this, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (destroyed || !activeInHierarchy) return;
-			bool received = Broadcast(this, methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-		static bool Broadcast(GameObject g, string methodName, object parameter)
-		{
-			if (g.destroyed || !g.activeInHierarchy) return false;
-			bool received = Messages.SendToObject(g, methodName, parameter);
-			foreach (Transform child in g.tr.children.ToArray()) received |= Broadcast(child.go, methodName, parameter);
-			return received;
 		}
 
 		/// <summary>An active scene object by name (or "a/b/c" path from a root).</summary>
@@ -240,14 +184,6 @@ namespace UnityEngine
 				if (!g.destroyed && g.CompareTag(tag) && g.activeInHierarchy) return g;
 			return null;
 		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			var list = new List<GameObject>();
-			foreach (GameObject g in EngineHost.objects)
-				if (!g.destroyed && g.CompareTag(tag) && g.activeInHierarchy) list.Add(g);
-			return list.ToArray();
-		}
 	}
 
 	/// <summary>Something attached to a GameObject.</summary>
@@ -262,24 +198,8 @@ namespace UnityEngine
 			set { if (go is null) base.name = value; else go.name = value; }
 		}
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string tag) { return go.CompareTag(tag); }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
 
 		/// <summary>Engine components fix up their own state on a copy made by Instantiate.</summary>
 		internal virtual void OnCloned() { }
@@ -292,12 +212,7 @@ namespace UnityEngine
 		public bool enabled
 		{
 			get { return enabledFlag; }
-			set
-			{
-				if (enabledFlag == value) return;
-				enabledFlag = value;
-				EngineHost.EnabledChanged(this);
-			}
+			set { enabledFlag = value; }
 		}
 		public bool isActiveAndEnabled { get { return enabledFlag && go is not null && !destroyed && go.activeInHierarchy; } }
 	}
@@ -310,17 +225,7 @@ namespace UnityEngine
 		{
 			var so = (ScriptableObject)Activator.CreateInstance(type, true);
 			Messages.Send(so, "Awake", null, false);
-			Messages.Send(so, "OnEnable", null, false);
 			return so;
-		}
-		public static ScriptableObject CreateInstance(string className)
-		{
-			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				Type t = asm.GetType(className);
-				if (t != null) return CreateInstance(t);
-			}
-			return null;
 		}
 		/// <summary>Unity 5: marks the asset as changed (nothing to save here).</summary>
 		public void SetDirty() { }

@@ -14,12 +14,10 @@ namespace UnityEngine
 		}
 
 		int mask;
-		public int value { get { return mask; } set { mask = value; } }
 		public static implicit operator int(LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask(int intVal) { return new LayerMask { mask = intVal }; }
 
 		public static int NameToLayer(string layerName) { return System.Array.IndexOf(names, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
 		public static int GetMask(params string[] layerNames)
 		{
 			int m = 0;
@@ -34,7 +32,6 @@ namespace UnityEngine
 		public Vector3 origin;
 		public Vector3 direction;
 		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 		public override string ToString() { return "Origin: " + origin + ", Dir: " + direction; }
 	}
 
@@ -42,16 +39,12 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider?.transform; } }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public float distance { get; internal set; }
 	}
 
 	/// <summary>3D collider (only BoxCollider here).</summary>
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 		internal virtual bool Bounds2D(out Vector2 min, out Vector2 max, out float nearZ) { min = max = Vector2.zero; nearZ = 0f; return false; }
 	}
 
@@ -75,22 +68,11 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public static bool queriesHitTriggers = true;
 
 		public static bool Raycast(Ray ray) { return RaycastCore(ray, float.PositiveInfinity, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Ray ray, float maxDistance) { return RaycastCore(ray, maxDistance, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Ray ray, float maxDistance, int layerMask) { return RaycastCore(ray, maxDistance, layerMask, out _); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return RaycastCore(ray, float.PositiveInfinity, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return RaycastCore(ray, maxDistance, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return RaycastCore(ray, maxDistance, layerMask, out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return RaycastCore(new Ray(origin, direction), float.PositiveInfinity, DefaultRaycastLayers, out _); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return RaycastCore(new Ray(origin, direction), float.PositiveInfinity, DefaultRaycastLayers, out hitInfo); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return RaycastCore(new Ray(origin, direction), maxDistance, layerMask, out hitInfo); }
 
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
 		/// <summary>Every enabled BoxCollider on an active object whose x,y bounds hold the ray's origin, nearest (lowest z) first.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
 		{
@@ -100,13 +82,12 @@ namespace UnityEngine
 			{
 				order++;
 				if (c.destroyed || !c.enabled || !c.go.activeInHierarchy || !LayerMask.Has(layerMask, c.go.layer)) continue;
-				if (!queriesHitTriggers && c.isTrigger) continue;
 				if (!c.Bounds2D(out Vector2 min, out Vector2 max, out float nearZ)) continue;
 				Vector3 o = ray.origin;
 				if (o.x < min.x || o.x > max.x || o.y < min.y || o.y > max.y) continue;
 				float distance = nearZ - o.z;
 				if (distance > maxDistance) continue;
-				hits.Add((new RaycastHit { collider = c, point = new Vector3(o.x, o.y, nearZ), normal = Vector3.back, distance = distance }, nearZ, order));
+				hits.Add((new RaycastHit { collider = c }, nearZ, order));
 			}
 			// Nearest first; at equal z the collider made later (drawn on top) first.
 			hits.Sort((a, b) => a.z != b.z ? a.z.CompareTo(b.z) : b.order.CompareTo(a.order));
@@ -120,7 +101,6 @@ namespace UnityEngine
 			return all.Length > 0;
 		}
 
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
 		/// <summary>Enabled BoxColliders on active objects within radius of position (x,y distance to the box).</summary>
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
@@ -174,7 +154,6 @@ namespace UnityEngine
 			return new Vector2(p.x + offset.x * scale.x, p.y + offset.y * scale.y);
 		}
 		internal virtual Shape2D WorldShape() { return new Shape2D { center = WorldCenter(transform.lossyScale) }; }
-		public bool OverlapPoint(Vector2 point) { return Shape2D.Overlap(WorldShape(), new Shape2D { circle = true, center = point }); }
 	}
 
 	public class CircleCollider2D : Collider2D
@@ -200,18 +179,11 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		public const int IgnoreRaycastLayer = 4;
-		public const int DefaultRaycastLayers = -5;
-		public const int AllLayers = -1;
-		public static bool queriesHitTriggers = true;
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius) { return OverlapCircle(point, radius, DefaultRaycastLayers); }
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask)
 		{
 			Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
 			return all.Length > 0 ? all[0] : null;
 		}
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) { return OverlapCircleAll(point, radius, DefaultRaycastLayers); }
 		/// <summary>Enabled 2D colliders (circles and boxes) on active objects in layerMask that touch the circle.</summary>
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
 		{
@@ -220,35 +192,16 @@ namespace UnityEngine
 			foreach (Collider2D c in EngineHost.colliders2D)
 			{
 				if (c.destroyed || !c.enabled || !c.go.activeInHierarchy || !LayerMask.Has(layerMask, c.go.layer)) continue;
-				if (!queriesHitTriggers && c.isTrigger) continue;
 				if (Shape2D.Overlap(probe, c.WorldShape())) found.Add(c);
 			}
 			return found.ToArray();
 		}
-		public static Collider2D OverlapPoint(Vector2 point) { return OverlapCircle(point, 0f, DefaultRaycastLayers); }
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask) { return OverlapCircle(point, 0f, layerMask); }
 	}
-
-	public enum ForceMode2D { Force = 0, Impulse = 1 }
 
 	/// <summary>Moves its object by velocity each frame (no gravity, no collisions).</summary>
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
-		public float angularVelocity { get; set; }
-		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
-		public float gravityScale { get; set; } = 1f;
-		public float mass { get; set; } = 1f;
 		public bool isKinematic { get; set; }
-		public bool simulated { get; set; } = true;
-		public Vector2 position { get { return transform.position; } set { MovePosition(value); } }
-		public void MovePosition(Vector2 p) { transform.position = new Vector3(p.x, p.y, transform.position.z); }
-		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			float m = mass > 0f ? mass : 1f;
-			velocity += mode == ForceMode2D.Impulse ? force / m : force / m * Time.deltaTime;
-		}
 	}
 }
