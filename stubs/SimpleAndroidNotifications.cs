@@ -8,47 +8,19 @@ namespace Assets.SimpleAndroidNotifications
 {
 	public enum NotificationIcon
 	{
-		Message,
-		Bell,
-		Clock,
-		Event,
-		Heart,
-		Star
-	}
-
-	/// <summary>One scheduled notification.</summary>
-	public class Notification
-	{
-		public int id;
-		public TimeSpan delay;
-		public string title;
-		public string message;
-		public Color smallIconColor;
-		public NotificationIcon smallIcon;
+		Message
 	}
 
 	public static class NotificationManager
 	{
-		/// <summary>The notifications scheduled and not cancelled, oldest first.</summary>
-		public static readonly List<Notification> scheduled = new List<Notification>();
+		/// <summary>The notifications scheduled and not cancelled (delay, title, message), oldest first.</summary>
+		public static readonly List<(TimeSpan delay, string title, string message)> scheduled = new List<(TimeSpan, string, string)>();
 
-		static int nextId = 1;
-
-		/// <summary>Schedules a notification delay from now; returns its id.</summary>
-		public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon = NotificationIcon.Bell)
+		/// <summary>Schedules a notification delay from now.</summary>
+		public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
 		{
-			Notification n = new Notification
-			{
-				id = nextId++,
-				delay = delay,
-				title = title,
-				message = message,
-				smallIconColor = smallIconColor,
-				smallIcon = smallIcon
-			};
-			scheduled.Add(n);
+			scheduled.Add((delay, title, message));
 			EngineHost.Report("Notification in " + delay.TotalDays + " days: " + title + ": " + message);
-			return n.id;
 		}
 
 		public static void CancelAll()
