@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// The GamePlay scene as its scene file held it. Six orthographic cameras, each looking at its own
-/// region of the world (contract.md): the main camera (HUD labels, CameraController) with the map's
+/// region of the world: the main camera (HUD labels, CameraController) with the map's
 /// zoom camera "CameraZoomMove" under it, CameraBuy (the buy buttons), CameraSetting (the setting and
 /// end-game panel), CameraNGUI (pause, faster, wave and setting buttons) and CameraButton (items, shop,
 /// gun menu: ShopBuilder and GunBuilder). GameController, ButtonGame, SoundManager, TutoClickVideo,
@@ -26,12 +26,12 @@ public static class GamePlayScene
 	public static readonly string[] EndButtonNames = { "Restart Mission", "Back Map", "Rate Game", "More_Game", "InviteFace", "FaceBook" };
 	static readonly string[] EndButtonTexts = { "Restart Mission", "Back Map", "Rate Game", "More Games", "Invite Friends", "Facebook" };
 
-	/// <summary>Starting money per map (index = map number; index 0 is not used; maps past the end get 120).</summary>
 	/// <summary>Columns (x relative to CameraSetting) and rows (y) of the setting / end panel's buttons.</summary>
 	public static readonly float[] PanelX = { -4.8f, -2.6f, -0.4f, 1.8f };
 	public const float PanelTop1 = 3.55f, PanelTop2 = 2.85f, PanelBottom1 = -2.85f, PanelBottom2 = -3.55f;
 	public const float PanelButtonWidth = 2f, PanelButtonHeight = 0.6f;
 
+	/// <summary>Starting money per map (index = map number; index 0 is not used; maps past the end get 120).</summary>
 	public static readonly int[] SetMoney = {
 		0, 100, 110, 120, 130, 140, 150, 160, 170, 180, 190, 200,
 		210, 220, 230, 240, 250, 260, 270, 280, 290, 300 };
