@@ -17,8 +17,7 @@ public class AdColonyControllerB : MonoBehaviour
 	float timeReady;
 
 	/// <summary>
-	/// The first instance is kept across scene loads, as the plug-in's manager is; a copy built with a
-	/// later scene removes itself (the component only).
+	/// Kept across scene loads, as the plug-in's manager is (play/ makes one only when none is alive).
 	/// </summary>
 	void Awake()
 	{
@@ -26,10 +25,6 @@ public class AdColonyControllerB : MonoBehaviour
 		{
 			instan = this;
 			DontDestroyOnLoad(gameObject);
-		}
-		else if (instan != this)
-		{
-			Destroy(this);
 		}
 	}
 

@@ -9,8 +9,7 @@ public class AdMobClass : MonoBehaviour
 	public bool isInternet;
 
 	/// <summary>
-	/// The first instance is kept across scene loads, as the plug-in's manager is; a copy built with a
-	/// later scene removes itself (the component only).
+	/// Kept across scene loads, as the plug-in's manager is (play/ makes one only when none is alive).
 	/// </summary>
 	void Awake()
 	{
@@ -18,11 +17,6 @@ public class AdMobClass : MonoBehaviour
 		{
 			instan = this;
 			DontDestroyOnLoad(gameObject);
-		}
-		else if (instan != this)
-		{
-			Destroy(this);
-			return;
 		}
 		CheckInternet();
 	}

@@ -21,8 +21,7 @@ public class FBManager : MonoBehaviour
 	public Sprite spriteUser;
 
 	/// <summary>
-	/// The first instance is kept across scene loads, as the plug-in's manager is; a copy built with a
-	/// later scene removes itself (the component only).
+	/// Kept across scene loads, as the plug-in's manager is (play/ makes one only when none is alive).
 	/// </summary>
 	void Awake()
 	{
@@ -30,10 +29,6 @@ public class FBManager : MonoBehaviour
 		{
 			instan = this;
 			DontDestroyOnLoad(gameObject);
-		}
-		else if (instan != this)
-		{
-			Destroy(this);
 		}
 	}
 
