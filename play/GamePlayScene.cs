@@ -3,18 +3,17 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The GamePlay scene as its scene file held it. Six orthographic cameras, each looking at its own
+/// The GamePlay scene as its scene file held it. Five orthographic cameras, each looking at its own
 /// region of the world: the main camera (HUD labels, CameraController) with the map's
-/// zoom camera "CameraZoomMove" under it, CameraBuy (the buy buttons), CameraSetting (the setting and
-/// end-game panel), CameraNGUI (pause, faster, wave and setting buttons) and CameraButton (items, shop,
-/// gun menu: ShopBuilder and GunBuilder). GameController, ButtonGame, SoundManager, TutoClickVideo,
+/// zoom camera "CameraZoomMove" under it, CameraBuy (the buy buttons), CameraNGUI (pause, faster,
+/// wave and setting buttons) and CameraButton (items, shop, gun menu: ShopBuilder and GunBuilder;
+/// the setting and end-game panel). GameController, ButtonGame, SoundManager, TutoClickVideo,
 /// CameraController, TestTimeDeltatime and the service plug-ins are set up here; the maps come from
 /// MapBuilder.
 /// </summary>
 public static class GamePlayScene
 {
 	public const float BuyX = 100f;
-	public const float SettingX = 200f;
 	public const float NguiX = 300f;
 	public const float ButtonX = 400f;
 
@@ -26,7 +25,7 @@ public static class GamePlayScene
 	public static readonly string[] EndButtonNames = { "Restart Mission", "Back Map", "Rate Game", "More_Game", "InviteFace", "FaceBook" };
 	static readonly string[] EndButtonTexts = { "Restart Mission", "Back Map", "Rate Game", "More Games", "Invite Friends", "Facebook" };
 
-	/// <summary>Columns (x relative to CameraSetting) and rows (y) of the setting / end panel's buttons.</summary>
+	/// <summary>Columns (x relative to CameraButton) and rows (y) of the setting / end panel's buttons.</summary>
 	public static readonly float[] PanelX = { -4.8f, -2.6f, -0.4f, 1.8f };
 	public const float PanelTop1 = 3.55f, PanelTop2 = 2.85f, PanelBottom1 = -2.85f, PanelBottom2 = -3.55f;
 	public const float PanelButtonWidth = 2f, PanelButtonHeight = 0.6f;
@@ -45,7 +44,6 @@ public static class GamePlayScene
 		Camera zoomCam = Build.Camera("CameraZoomMove", 0f, 0f, 1f, 1f, mainCam.transform);
 		VibrateCamera vibrate = Build.Add<VibrateCamera>(zoomCam.gameObject);
 		Camera buyCam = Build.Camera("CameraBuy", BuyX, 0f, 5f, 2f);
-		Camera settingCam = Build.Camera("CameraSetting", SettingX, 0f, 5f, 3f);
 		Camera nguiCam = Build.Camera("CameraNGUI", NguiX, 0f, 5f, 4f);
 		Camera buttonCam = Build.Camera("CameraButton", ButtonX, 0f, 5f, 5f);
 
@@ -151,8 +149,8 @@ public static class GamePlayScene
 		buttonFaster.GetComponent<UITexture>().mainTexture = textures.textureUIButtonDefault.buttonFaster1x;
 		buttonSetting.GetComponent<UITexture>().mainTexture = textures.textureUIButtonDefault.buttonSettingOn;
 
-		// ---------------- setting / end-game panel (CameraSetting) ----------------
-		GameObject youLose = Build.Obj("YouLose", null, SettingX, 0f, -2f, false);
+		// ---------------- setting / end-game panel (CameraButton) ----------------
+		GameObject youLose = Build.Obj("YouLose", null, ButtonX, 0f, -2f, false);
 		GameObject board = Build.SpriteObj("Board", youLose.transform, 0f, 0f).gameObject;
 		GameObject endButtons = Build.Obj("ButtonsEndGame", board.transform, 0f, 0f, -1f);
 		// The panel's buttons keep out of the central area (a tap there is empty space), of the item
@@ -183,13 +181,13 @@ public static class GamePlayScene
 		GameObject noteRate = Build.Text("NoteRate", youLose.transform, PanelX[3], PanelTop2, "Rate us 5 stars!", false).gameObject;
 
 		// The screenshot button shows while paused or at the end; FixPosButton brings it in front.
-		GameObject btnShot = Build.Obj("ButtonScreenShot", null, SettingX + PanelX[3], PanelTop1, -1f, false);
+		GameObject btnShot = Build.Obj("ButtonScreenShot", null, ButtonX + PanelX[3], PanelTop1, -1f, false);
 		Build.SpriteObj("Light", btnShot.transform);
 		btnShot.AddComponent<TextMesh>().text = "Screenshot";
 		Build.Box(btnShot, PanelButtonWidth, PanelButtonHeight);
-		Build.Add<FixPosButton>(settingCam.gameObject, "button", new Transform[] { btnShot.transform });
-		GameObject flash = Build.SpriteObj("WhenScreenShot", null, SettingX, 0f, false).gameObject;
-		flash.transform.localPosition = new Vector3(SettingX, 0f, -9f);
+		Build.Add<FixPosButton>(buttonCam.gameObject, "button", new Transform[] { btnShot.transform });
+		GameObject flash = Build.SpriteObj("WhenScreenShot", null, ButtonX, 0f, false).gameObject;
+		flash.transform.localPosition = new Vector3(ButtonX, 0f, -9f);
 
 		// ---------------- hints of TutoClickVideo ----------------
 		GameObject hintSetting = Hint("TutoButtonSetting", null, NguiX + 1.5f, 3.6f, "hint: Setting");
@@ -290,7 +288,7 @@ public static class GamePlayScene
 			"percentageFireCreacker7", percent7,
 			"percentageFireCreacker8", percent8,
 			"textNumberFC7", number7,
-			"cameraButtonFireCreacker", settingCam,
+			"cameraButtonFireCreacker", buttonCam,
 			"cameraButtonFireCreacker1", buyCam,
 			"objectFireCreackerParent", fireCrackerParent,
 			"buttonPause", buttonPause,

@@ -19,8 +19,7 @@ public static class GunBuilder
 
 	/// <summary>
 	/// One buyable gun: what its ParentFireCreacker is given. Damage a second is a tenth of CreatMap's
-	/// fireHearted for the level (enemies have a tenth of CreatMap's heart: MapBuilder), so a Field Gun
-	/// of level 1 kills the first enemy sort as it passes.
+	/// fireHearted for the level (enemies have a tenth of CreatMap's heart: MapBuilder).
 	/// </summary>
 	class Gun
 	{
@@ -211,13 +210,16 @@ public static class GunBuilder
 		return EngineHost.Prefab(drag);
 	}
 
-	/// <summary>Button 8: the helicopter; it flies to the release point and drops an Item2 blast.</summary>
-	static GameObject BuildFlyStarter()
+	/// <summary>
+	/// Button 8 (the helicopter) and item 4: the flying unit flies to the release point and drops
+	/// an Item2 blast.
+	/// </summary>
+	public static GameObject BuildFlyStarter(string name = "FlyStart", string unit = "Helicopter")
 	{
-		GameObject drag = DragObject("FlyStart");
+		GameObject drag = DragObject(name);
 		drag.AddComponent<SpriteRenderer>().sprite = Build.Sprite("AimFly");
 		GameObject item2 = Item2Object(drag.transform, 300f, 2.0f);
-		GameObject fly = Build.SpriteObj("Helicopter", drag.transform, 0, 0, false).gameObject;
+		GameObject fly = Build.SpriteObj(unit, drag.transform, 0, 0, false).gameObject;
 		Build.Add<FlyCallFirst>(drag,
 			"objOn", item2,
 			"objFly", fly,

@@ -147,6 +147,8 @@ public static class MapBuilder
 			"difficleIndex", 2 + map / 7, "numberSortEnemy", Mathf.Min(8 + map / 2, 17));
 		creatMap.dataMap = ScriptableObject.CreateInstance<CrateDataMap>();
 		creatMap.dataMap.parameterMap = new List<LisParaInWave>();
+		// Seeded so a map's waves are the same in every run; the game's own random goes on unseeded.
+		Random.State state = Random.state;
 		Random.InitState(1000 + map);
 		// CreatMap prints the whole wave text, an editor tool's output: kept out of the log.
 		System.Action<string> log = EngineHost.Log;
@@ -158,6 +160,7 @@ public static class MapBuilder
 		finally
 		{
 			EngineHost.Log = log;
+			Random.state = state;
 		}
 		return creatMap;
 	}

@@ -249,9 +249,12 @@ public class Host
 		"commands:\n" +
 		"  show                 the scene's name and every text on screen (object: text)\n" +
 		"  click NAME           press and release on the object NAME (e.g. click ButtonPlay, click 1, click Yes)\n" +
-		"  drag NAME X Y        press on NAME, move to world point X Y, release (X Y: a point of NAME's\n" +
-		"                       camera, or else of the highest camera that sees it, e.g. the map's)\n" +
+		"  drag NAME X Y        press on NAME, move to world point X Y, release while moving (X Y: a point\n" +
+		"                       of NAME's camera, or else of the highest camera that sees it, e.g. the map's)\n" +
 		"  tap X Y              press and release at world point X Y of the main camera\n" +
+		"  pinch X Y FROM TO    two fingers around world point X Y of the main camera, FROM apart, move\n" +
+		"                       to TO apart (world units), lift (the map zooms in when TO > FROM)\n" +
+		"  friend ID NAME MAP   the friends service answers with this friend, whose highest map is MAP\n" +
 		"  key KEY              hold a key for one frame (e.g. key Escape)\n" +
 		"  wait SECONDS         let the game run\n" +
 		"  app pause|resume     send the app to the background / bring it back\n" +
@@ -320,6 +323,36 @@ public class Host
 						Input.SetButton(false);
 						RunFrames(1 + FramesAfterInput, sb);
 						break;
+					}
+				case "pinch":
+					{
+						if (parts.Length != 5 || !TryFloat(parts[1], out float x) || !TryFloat(parts[2], out float y)
+							|| !TryFloat(parts[3], out float from) || !TryFloat(parts[4], out float to) || from < 0 || to < 0)
+							return "error: usage: pinch X Y FROM TO";
+						Camera cam = Camera.main;
+						if (cam == null) return "error: no main camera in this scene";
+						// Finger 1 is the pointer, left of X Y; finger 2 right of it.
+						for (int i = 0; i <= DragFrames; i++)
+						{
+							float half = Mathf.Lerp(from, to, i / (float)DragFrames) / 2f;
+							pointer = cam.WorldToScreenPoint(new Vector3(x - half, y, 0f));
+							pointer.z = 0f;
+							Input.SetPointer(pointer);
+							Input.SetButton(true);
+							Input.SetSecondTouch(true, cam.WorldToScreenPoint(new Vector3(x + half, y, 0f)));
+							RunFrames(1, sb);
+						}
+						Input.SetButton(false);
+						Input.SetSecondTouch(false, Vector3.zero);
+						RunFrames(1 + FramesAfterInput, sb);
+						break;
+					}
+				case "friend":
+					{
+						if (parts.Length != 4 || !int.TryParse(parts[3], out int map) || map < 0)
+							return "error: usage: friend ID NAME MAP (MAP: the friend's highest map, a number)";
+						FBLoginAndGetFriend.lis_Friend.Add(new ObjFriend { id = parts[1], name = parts[2], score = map });
+						return "friend " + parts[2] + " (id " + parts[1] + "): map " + map;
 					}
 				case "key":
 					{
@@ -393,6 +426,12 @@ public class Host
 		foreach (var kv in texts)
 		{
 			sb.Append(kv.Value.name + ": " + kv.Value.text + "\n");
+		}
+		GameObject view = EngineHost.SceneObjects().FirstOrDefault(o => o != null && o.name == "CameraZoomMove" && o.activeInHierarchy);
+		if (view != null)
+		{
+			Vector3 c = view.transform.position;
+			sb.Append(FormattableString.Invariant($"map view: centre {c.x + 0f:0.##} {c.y + 0f:0.##}, size {view.GetComponent<Camera>().orthographicSize:0.##}\n"));
 		}
 		sceneName = SceneManager.GetActiveScene().name;
 		sceneCamera = Camera.main;
@@ -558,11 +597,13 @@ public class Host
 			{
 				pointer = Vector3.Lerp(start, end, i / (float)DragFrames);
 				Input.SetPointer(pointer);
+				// The finger lifts on the frame of its last move, still moving, as on a phone.
+				Input.SetButton(i < DragFrames);
 				RunFrames(1, sb);
 			}
 		}
 		Input.SetButton(false);
-		RunFrames(1 + FramesAfterInput, sb);
+		RunFrames((to.HasValue ? 0 : 1) + FramesAfterInput, sb);
 		return true;
 	}
 

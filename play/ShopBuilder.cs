@@ -10,10 +10,10 @@ using UnityEngine;
 public static class ShopBuilder
 {
 	// Packs of the item tab: item, how many, price in coins (G).
-	static readonly NameItem[] PackItems = { NameItem.item1, NameItem.item2, NameItem.item3, NameItem.item5, NameItem.item6 };
-	static readonly int[] PackNumbers = { 3, 3, 1, 1, 1 };
-	static readonly int[] PackPrices = { 100, 150, 200, 150, 250 };
-	static readonly string[] PackNames = { "Bomb", "Big Bomb", "Air Strike", "Freeze Plane", "Super Gun" };
+	static readonly NameItem[] PackItems = { NameItem.item1, NameItem.item2, NameItem.item3, NameItem.item4, NameItem.item5, NameItem.item6 };
+	static readonly int[] PackNumbers = { 3, 3, 1, 2, 1, 1 };
+	static readonly int[] PackPrices = { 100, 150, 200, 200, 150, 250 };
+	static readonly string[] PackNames = { "Bomb", "Big Bomb", "Air Strike", "Gunship", "Freeze Plane", "Super Gun" };
 
 	const float ButtonX = 400f;        // CameraButton's centre
 	const float ItemColumnOnX = 393f;  // item panel shown
@@ -35,11 +35,12 @@ public static class ShopBuilder
 			BuildBombPrefab(1),
 			BuildBombPrefab(2),
 			BuildFlyPrefab(3, "DesAllEnemy"),
+			GunBuilder.BuildFlyStarter("ItemFly4", "Gunship"),
 			BuildFlyPrefab(5, "SlowAll"),
 			GunBuilder.BuildItem6Starter()
 		};
-		NameItem[] panelItems = { NameItem.item1, NameItem.item2, NameItem.item3, NameItem.item5, NameItem.item6 };
-		float[] panelY = { 3f, 1.5f, 0f, -1.5f, -3f };
+		NameItem[] panelItems = PackItems;
+		float[] panelY = { 3.25f, 1.95f, 0.65f, -0.65f, -1.95f, -3.25f };
 		List<ChoseItem> itemButtons = new List<ChoseItem>();
 		for (int i = 0; i < panelItems.Length; i++)
 		{
@@ -76,8 +77,8 @@ public static class ShopBuilder
 		ShopButton("OffShop", shop.transform, -7f, 4f, 2f, 0.9f, "Close");
 
 		GameObject parentButtonItem = global::Build.Obj("ParentButtonItem", shop.transform, 0f, 0f, -0.5f);
-		float[] packX = { -5f, 0f, 5f, -2.5f, 2.5f };
-		float[] packY = { 1.2f, 1.2f, 1.2f, -2.2f, -2.2f };
+		float[] packX = { -5f, 0f, 5f, -5f, 0f, 5f };
+		float[] packY = { 1.2f, 1.2f, 1.2f, -2.2f, -2.2f, -2.2f };
 		TextMesh[] shopTexts = new TextMesh[6];
 		for (int i = 0; i < PackItems.Length; i++)
 		{
@@ -85,12 +86,10 @@ public static class ShopBuilder
 			GameObject pack = global::Build.SpriteObj("B_Item" + n, parentButtonItem.transform, packX[i], packY[i]).gameObject;
 			global::Build.Box(pack, 3.6f, 2.6f);
 			global::Build.Add<BuyItemInShop>(pack, "nameItem", PackItems[i], "numberItem", PackNumbers[i], "priceGcoin", PackPrices[i],
-				"choseItem", itemButtons[System.Array.IndexOf(panelItems, PackItems[i])]);
+				"choseItem", itemButtons[i]);
 			global::Build.Text("LabelItem" + n, pack.transform, 0f, 0.6f, PackNames[i] + " x" + PackNumbers[i] + " - " + PackPrices[i] + "G");
 			shopTexts[n - 1] = global::Build.Text("ShopNumberItem" + n, pack.transform, 0f, -0.6f, "0");
 		}
-		// Item 4 has no button and no pack: its count is kept but not shown.
-		shopTexts[3] = global::Build.Text("ShopNumberItem4", parentButtonItem.transform, 0f, 0f, "0", false);
 
 		GameObject parentButtonGCoin = global::Build.Obj("ParentButtonGCoin", shop.transform, 0f, 0f, -0.5f, false);
 		GameObject packGcoin = global::Build.SpriteObj("B_ItemGcoin", parentButtonGCoin.transform, 3f, -2.6f).gameObject;

@@ -33,8 +33,8 @@ public class FBManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Signs in the local player: FB is logged in, GameState gets the player's id, name and picture,
-	/// then loginCallBack runs.
+	/// Signs in the local player: FB is logged in, GameState gets the player's id, name and picture
+	/// and the friends' scores, then loginCallBack runs.
 	/// </summary>
 	public void FBLogin()
 	{
@@ -45,6 +45,7 @@ public class FBManager : MonoBehaviour
 		FB.IsLoggedIn = true;
 		EngineHost.Report("Facebook: signed in as " + userName);
 		FBLoginAndGetFriend.GetInfomationUser1();
+		FBLoginAndGetFriend.GetScores();
 		if (loginCallBack != null)
 		{
 			loginCallBack();

@@ -502,6 +502,21 @@ public class BattleTests
 		}
 	}
 
+	[Fact]
+	public void MapWavesRepeatInEveryRunButTheGameRandomIsNotSeededByThem()
+	{
+		List<string> waves = new List<string>();
+		List<int> draws = new List<int>();
+		for (int run = 0; run < 3; run++)
+		{
+			Session.Map(2);
+			waves.Add(string.Join(";", Waves().Select(w => string.Join(",", w.lisEnemySortInWave.Select(e => e.enemySort + ":" + e.numberEnemy)))));
+			draws.Add(UnityEngine.Random.Range(0, int.MaxValue));
+		}
+		Assert.Single(waves.Distinct());
+		Assert.Equal(3, draws.Distinct().Count());
+	}
+
 	[Theory]
 	[InlineData(5, 1.25f)]
 	[InlineData(6, 4f / 3f)]

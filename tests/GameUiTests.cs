@@ -67,6 +67,7 @@ public class GameUiTests
 	[InlineData(2, 1)]
 	[InlineData(3, 2)]
 	[InlineData(5, 3)]
+	[InlineData(8, 4)]
 	[InlineData(12, 5)]
 	[InlineData(15, 6)]
 	public void GiftMapGivesTwoOfItsItemOnlyOnce(int map, int item)
@@ -79,11 +80,12 @@ public class GameUiTests
 		Assert.Equal(2, Enumerable.Range(1, 6).Sum(i => PlayerPrefs.GetInt("NumberItemitem" + i)));
 	}
 
-	/// <summary>Used in a wave (mine and blast on the road ahead of the enemies, plane): one spent, enemies killed, waves go on.</summary>
+	/// <summary>Used in a wave (mine, blast and gunship strike on the road ahead of the enemies, plane): one spent, enemies killed, waves go on.</summary>
 	[Theory]
 	[InlineData(1, "drag ButtonItem1 road")]
 	[InlineData(2, "drag ButtonItem2 road")]
 	[InlineData(3, "click ButtonItem3")]
+	[InlineData(4, "drag ButtonItem4 road")]
 	public void ItemUsedInAWaveKillsEnemiesSpendsOneAndWavesGoOn(int n, string use)
 	{
 		Host h = Session.Map(4, "NumberItemitem" + n, 1);
@@ -347,6 +349,18 @@ public class GameUiTests
 	}
 
 	[Fact]
+	public void PanelButtonsDoNotSlideTheItemPanel()
+	{
+		Host h = Session.Map(2);
+		h.Run("click ButtonPause");
+		Assert.Contains("* Share: screenshot", h.Run("click ButtonScreenShot"));
+		Assert.Equal("", Session.Text("NumberItem1"));
+		h.Run("click ButtonPause");
+		Lose(h);
+		Assert.DoesNotContain("NumberItem", h.Run("click Restart Mission"));
+	}
+
+	[Fact]
 	public void GetMoneyPaysVideoMoneyOnlyWhenTheVideoIsReady()
 	{
 		Host h = Session.Map(4);
@@ -378,6 +392,23 @@ public class GameUiTests
 		h.Run("drag BarTop 99 -3");
 		float bound = (float)Build.Get(cc, "pixelHeightMap") / 200f - zoom.orthographicSize - 0.1f;
 		Assert.Equal(bound, zoom.transform.position.y, 3);
+	}
+
+	[Fact]
+	public void PinchZoomsTheMapInAndOutWithinItsLimits()
+	{
+		Host h = Loaded(2);
+		h.Run("wait 6");
+		Camera zoom = Session.Obj("CameraZoomMove").GetComponent<Camera>();
+		CameraController cc = CameraController.instan;
+		float start = zoom.orthographicSize;
+		Assert.Contains(System.FormattableString.Invariant($"map view: centre 0 0, size {start:0.##}"), h.Run("show"));
+		h.Run("pinch 0 0 1 3");
+		Assert.InRange(zoom.orthographicSize, start - 2.5f, start - 1.5f);
+		h.Run("pinch 0 0 1 9");
+		Assert.Equal((float)Build.Get(cc, "minZoomSize"), zoom.orthographicSize);
+		h.Run("pinch 0 0 9 1");
+		Assert.Equal((float)Build.Get(cc, "maxZoomSize"), zoom.orthographicSize);
 	}
 
 	// ---------------- rewarded-video hints (TutoClickVideo) ----------------

@@ -43,13 +43,18 @@ public class MenuTests : IDisposable
 	public void FriendsAvatarsSitOnTheirMapsOncePerMapSkippingZeroAndSelf()
 	{
 		Host host = Session.Menu("MapMax", 4);
-		FBLoginAndGetFriend.lis_Friend = new List<ObjFriend>
+		foreach (string f in new[] { "f1 Ann 2", "f2 Bob 2", "f3 Cy 0", "f4 Dee 4", FBManager.instan.userId + " Me 3" })
 		{
-			Friend("f1", "Ann", 2), Friend("f2", "Bob", 2), Friend("f3", "Cy", 0),
-			Friend("f4", "Dee", 4), Friend(FBManager.instan.userId, "Me", 3),
-		};
-		FBManager.instan.FBLogin();
+			host.Run("friend " + f);
+		}
+		Assert.StartsWith("error:", host.Run("friend f5 Eve"));
+		Assert.StartsWith("error:", host.Run("friend f5 Eve two"));
+		host.Run("click ButtonInvite");
 		Assert.Empty(Avatars("2"));
+		host.Run("wait 5");
+		Assert.Equal(new[] { "Ann" }, Avatars("2"));
+		Assert.Empty(Avatars("3"));
+		Assert.Equal(new[] { FBManager.instan.userName }, Avatars("4"));
 		host.Run("click ButtonPlay");
 		host.Run("wait 2");
 		host.Run("click 2");
@@ -58,10 +63,8 @@ public class MenuTests : IDisposable
 		host.Run("click Back Map");
 		host.Run("wait 7");
 		Assert.Equal("Menu", Scene());
-		Assert.Equal(new[] { "Ann" }, Avatars("2"));
-		Assert.Empty(Avatars("3"));
-		Assert.NotEmpty(Avatars("4"));
-		Assert.All(Avatars("4"), n => Assert.Equal(FBManager.instan.userName, n));
+		// The Menu's start shows the friends already fetched and again once the fresh answer is in.
+		Assert.Equal(new[] { "Ann" }, Avatars("2").Distinct());
 	}
 
 	// ---- Play and choosing a map ----
@@ -363,15 +366,17 @@ public class MenuTests : IDisposable
 	// ---- map swipe ----
 
 	[Fact]
-	public void MapSwipeMovesTheStripWithoutChoosingAMap()
+	public void MapSwipeMovesAndFlingsTheStripWithoutChoosingAMap()
 	{
 		Host host = Session.Menu("MapMax", 5, "Map", 1);
 		host.Run("click ButtonPlay");
 		host.Run("wait 2");
 		float x = MapX();
 		host.Run("drag 5 -9 0.8");
-		Assert.True(MapX() < x - 5f, "moved from " + x + " to " + MapX());
+		float released = MapX();
+		Assert.True(released < x - 5f, "moved from " + x + " to " + released);
 		host.Run("wait 2");
+		Assert.True(MapX() < released - 1f, "no fling on from " + released);
 		Assert.Equal("Menu", Scene());
 		Assert.Equal(1, PlayerPrefs.GetInt("Map"));
 	}
@@ -441,8 +446,6 @@ public class MenuTests : IDisposable
 	static Color MissionColor() => Session.Obj("TextMission").GetComponent<Text>().color;
 
 	static AudioSource Source(string field) => (AudioSource)Build.Get(SoundSceneBegin.instan, field);
-
-	static ObjFriend Friend(string id, string name, int score) => new ObjFriend { id = id, name = name, score = score };
 
 	/// <summary>Sprite name of the object at path ("4", "Rope2", "4/Star").</summary>
 	static string Sprite(string path)

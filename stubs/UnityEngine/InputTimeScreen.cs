@@ -17,11 +17,11 @@ namespace UnityEngine
 		Escape = 27
 	}
 
-	/// <summary>The pointer (mouse or one finger) and keys, as the host sets them; edges are taken at each frame's start.</summary>
+	/// <summary>The pointer (mouse or first finger), a second finger and keys, as the host sets them; edges are taken at each frame's start.</summary>
 	public static class Input
 	{
-		static Vector3 pointer, framePointer, lastPointer;
-		static bool held, frameHeld, lastHeld;
+		static Vector3 pointer, framePointer, lastPointer, second, frameSecond, lastSecond;
+		static bool held, frameHeld, lastHeld, secondHeld, frameSecondHeld, lastSecondHeld;
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 		static HashSet<KeyCode> frameKeys = new HashSet<KeyCode>();
 
@@ -30,18 +30,24 @@ namespace UnityEngine
 		public static void SetPointer(Vector3 screenPos) { pointer = new Vector3(screenPos.x, screenPos.y, 0f); }
 		/// <summary>Whether the mouse button / finger is down.</summary>
 		public static void SetButton(bool isHeld) { held = isHeld; }
+		/// <summary>A second finger (a pinch): whether it is down, and where.</summary>
+		public static void SetSecondTouch(bool isHeld, Vector3 screenPos) { secondHeld = isHeld; second = new Vector3(screenPos.x, screenPos.y, 0f); }
 		public static void SetKey(KeyCode k, bool isHeld) { if (isHeld) keys.Add(k); else keys.Remove(k); }
 
 		internal static void BeginFrame()
 		{
 			lastHeld = frameHeld; frameHeld = held;
 			lastPointer = framePointer; framePointer = pointer;
+			lastSecondHeld = frameSecondHeld; frameSecondHeld = secondHeld;
+			lastSecond = frameSecond; frameSecond = second;
 			frameKeys = new HashSet<KeyCode>(keys);
 		}
 		internal static void ResetAll()
 		{
 			pointer = framePointer = lastPointer = Vector3.zero;
 			held = frameHeld = lastHeld = false;
+			second = frameSecond = lastSecond = Vector3.zero;
+			secondHeld = frameSecondHeld = lastSecondHeld = false;
 			keys.Clear(); frameKeys = new HashSet<KeyCode>();
 		}
 
@@ -60,16 +66,19 @@ namespace UnityEngine
 			return 0f;
 		}
 
-		/// <summary>1 while the pointer is held and on its release frame, else 0.</summary>
-		public static int touchCount { get { return frameHeld || lastHeld ? 1 : 0; } }
+		/// <summary>The pointer, then the second finger, each counted while held and on its release frame.</summary>
+		public static int touchCount { get { return (frameHeld || lastHeld ? 1 : 0) + (frameSecondHeld || lastSecondHeld ? 1 : 0); } }
 		public static Touch GetTouch(int index)
 		{
 			if (index < 0 || index >= touchCount) throw new System.ArgumentException("Index out of bounds.");
-			Vector2 delta = framePointer - lastPointer;
-			TouchPhase phase = GetMouseButtonDown(0) ? TouchPhase.Began
-				: GetMouseButtonUp(0) ? TouchPhase.Ended
-				: delta.sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
-			return new Touch { position = framePointer, phase = phase };
+			return index == 0 ? Finger(framePointer, lastPointer, frameHeld, lastHeld) : Finger(frameSecond, lastSecond, frameSecondHeld, lastSecondHeld);
+		}
+		static Touch Finger(Vector3 now, Vector3 last, bool isHeld, bool wasHeld)
+		{
+			TouchPhase phase = isHeld && !wasHeld ? TouchPhase.Began
+				: !isHeld && wasHeld ? TouchPhase.Ended
+				: (now - last).sqrMagnitude > 0f ? TouchPhase.Moved : TouchPhase.Stationary;
+			return new Touch { position = now, phase = phase };
 		}
 	}
 

@@ -197,6 +197,9 @@ namespace UnityEngine
 		static System.Random rng = new System.Random();
 
 		public static void InitState(int seed) { rng = new System.Random(seed); }
+		/// <summary>The generator as it stands, to put back after a seeded run.</summary>
+		public struct State { internal System.Random rng; }
+		public static State state { get { return new State { rng = rng }; } set { rng = value.rng; } }
 		/// <summary>0 to 1, both included.</summary>
 		public static float value { get { return rng.Next(0, 16777217) / 16777216f; } }
 		/// <summary>min to max, both included.</summary>
