@@ -332,18 +332,20 @@ public class Host
 						Camera cam = Camera.main;
 						if (cam == null) return "error: no main camera in this scene";
 						// Finger 1 is the pointer, left of X Y; finger 2 right of it.
+						Vector3 second = Vector3.zero;
 						for (int i = 0; i <= DragFrames; i++)
 						{
 							float half = Mathf.Lerp(from, to, i / (float)DragFrames) / 2f;
 							pointer = cam.WorldToScreenPoint(new Vector3(x - half, y, 0f));
 							pointer.z = 0f;
+							second = cam.WorldToScreenPoint(new Vector3(x + half, y, 0f));
 							Input.SetPointer(pointer);
 							Input.SetButton(true);
-							Input.SetSecondTouch(true, cam.WorldToScreenPoint(new Vector3(x + half, y, 0f)));
+							Input.SetSecondTouch(true, second);
 							RunFrames(1, sb);
 						}
 						Input.SetButton(false);
-						Input.SetSecondTouch(false, Vector3.zero);
+						Input.SetSecondTouch(false, second);
 						RunFrames(1 + FramesAfterInput, sb);
 						break;
 					}
