@@ -9,13 +9,13 @@ using UnityEngine;
 /// </summary>
 public static class ShopBuilder
 {
-	// Packs of the item tab: item, how many, price in coins (G).
+	// The item panel's items, and the item tab's packs of them: how many, price in coins (G).
 	static readonly NameItem[] PackItems = { NameItem.item1, NameItem.item2, NameItem.item3, NameItem.item4, NameItem.item5, NameItem.item6 };
 	static readonly int[] PackNumbers = { 3, 3, 1, 2, 1, 1 };
 	static readonly int[] PackPrices = { 100, 150, 200, 200, 150, 250 };
 	static readonly string[] PackNames = { "Bomb", "Big Bomb", "Air Strike", "Gunship", "Freeze Plane", "Super Gun" };
 
-	const float ButtonX = 400f;        // CameraButton's centre
+	const float ButtonX = GamePlayScene.ButtonX; // CameraButton's centre
 	const float ItemColumnOnX = 393f;  // item panel shown
 	const float ItemColumnOffX = 388f; // item panel hidden (out of view)
 	const float ShopOffY = 20f;        // shop panel hidden (out of view)
@@ -39,17 +39,16 @@ public static class ShopBuilder
 			BuildFlyPrefab(5, "SlowAll"),
 			GunBuilder.BuildItem6Starter()
 		};
-		NameItem[] panelItems = PackItems;
 		float[] panelY = { 3.25f, 1.95f, 0.65f, -0.65f, -1.95f, -3.25f };
 		List<ChoseItem> itemButtons = new List<ChoseItem>();
-		for (int i = 0; i < panelItems.Length; i++)
+		for (int i = 0; i < PackItems.Length; i++)
 		{
-			int n = (int)panelItems[i] + 1;
+			int n = (int)PackItems[i] + 1;
 			GameObject button = global::Build.SpriteObj("ButtonItem" + n, parentItem.transform, 0f, panelY[i]).gameObject;
 			global::Build.Box(button, 1.2f, 1.2f);
 			TextMesh number = global::Build.Text("NumberItem" + n, button.transform, 0.4f, -0.45f);
 			GameObject gift = global::Build.SpriteObj("GiftItem" + n, button.transform, -0.4f, 0.4f, false).gameObject;
-			itemButtons.Add(AddChoseItem(button, panelItems[i], number, gift, itemPrefabs[i], parentItem, posEnableItem, posOffItem, clipClicked));
+			itemButtons.Add(AddChoseItem(button, PackItems[i], number, gift, itemPrefabs[i], parentItem, posEnableItem, posOffItem, clipClicked));
 		}
 		// The panel toggle: shows which way the panel goes; a tap on it is a tap on empty space
 		// (no collider), which slides the panel (ButtonShop).
