@@ -33,11 +33,8 @@ public static class MenuScene
 			"sourceSingle", Build.Source(soundObj),
 			"sourceMusic", Build.Source(soundObj));
 
-		// ---- the mission text (kept across scenes) ----
-		if (Pobup.instan == null)
-		{
-			BuildPobup();
-		}
+		// ---- the mission text: the scene holds one at every load; Pobup keeps the first ----
+		BuildPobup();
 
 		// ---- the map select ----
 		GameObject selectMap = Build.Obj("SelectMap");

@@ -257,7 +257,7 @@ public class Host
 		"  friend ID NAME MAP   the friends service answers with this friend, whose highest map is MAP\n" +
 		"  key KEY              hold a key for one frame (e.g. key Escape)\n" +
 		"  wait SECONDS         let the game run\n" +
-		"  app pause|resume     send the app to the background / bring it back\n" +
+		"  app pause|resume     send the app to the background (it stands still) / bring it back\n" +
 		"  online on|off        switch the phone's internet\n" +
 		"  help                 this text\n" +
 		"  quit                 save and leave\n" +

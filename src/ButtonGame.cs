@@ -724,6 +724,7 @@ public class ButtonGame : MonoBehaviour
     } while (sprRenderer.color.a > 0f);
     obj_WhenScreenShot.SetActive(false);
     AndroidSocialGate.StartShareIntent (string.Empty, string.Empty, tex); 
+    Destroy (tex);
   }
 
   private void OnInviteFriendFace() {
@@ -757,6 +758,7 @@ public class ButtonGame : MonoBehaviour
     for (int i = 0; i < size; i++) {
       AndroidJavaObject p = installedPackagesList.Call<AndroidJavaObject>("get", i);
       string name = p.Get<string>("packageName");
+      p.Dispose();
       if (name.CompareTo(package) == 0)
       {
         // App exist

@@ -93,8 +93,10 @@ public class ButtonSceneBegin : MonoBehaviour
         }
         else
         {
+            // The return from a share, invite or gift button skips the ad once.
             if (isShowWhenContunueGame == false)
             {
+                isShowWhenContunueGame = true;
                 return;
             }
             // Ads on resume only appear in the Menu scene and only after the player has touched
@@ -327,10 +329,8 @@ public class ButtonSceneBegin : MonoBehaviour
                                 {
                                     isChoseMap = false;
                                     int indexChooseMap = 1;
-                                    // A name that fails to parse leaves indexChooseMap at 0, which
-                                    // passes the MapMax check but names no real level.
-                                    int.TryParse(gameObj.name, out indexChooseMap);
-                                    if (indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true && indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true)
+                                    // Only a collider named by a map number chooses a map.
+                                    if (int.TryParse(gameObj.name, out indexChooseMap) && indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true && indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true)
                                     {
                                         target.transform.position = gameObj.transform.position;
                                         GameData.xGcoin = 1;
@@ -445,6 +445,7 @@ public class ButtonSceneBegin : MonoBehaviour
         obj_WhenScreenShot.SetActive(false);
 
         AndroidSocialGate.StartShareIntent("", "", tex, "");
+        Destroy(tex);
     }
     // ket thuc
     void OnShareFriendFace()

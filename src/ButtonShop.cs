@@ -54,10 +54,10 @@ public class ButtonShop : MonoBehaviour {
 				timeDelayWhenOffSetting = Time.realtimeSinceStartup;
 				return;
 			}
-			// After settings close, taps are skipped until a frame lands within 0.2 s of the last
-			// stamp, which clears the flag.
+			// After settings close, taps are skipped until 0.2 s have passed since the last stamp,
+			// which clears the flag.
 			if (isCheckSetting) {//dong setting
-				if (Time.realtimeSinceStartup - timeDelayWhenOffSetting < 0.2f) {
+				if (Time.realtimeSinceStartup - timeDelayWhenOffSetting > 0.2f) {
 					isCheckSetting = false;
 				}
 				return;

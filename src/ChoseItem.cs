@@ -254,6 +254,7 @@ public class ChoseItem : MonoBehaviour {
 			return;
 		}
 		UiGame.instan.MoveLerpToPos (obj_ParentItem, tra_PosEnableItem, speedEnable);
+		GetComponent<SpriteRenderer> ().sprite = spriteLeft;
 		isEnableItem = true;
 	}
 

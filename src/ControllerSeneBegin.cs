@@ -32,6 +32,7 @@ public class ControllerSeneBegin : MonoBehaviour
     private Transform positionDisplayTarget;
     [SerializeField]
     List<int> lis_MapDifficle = new List<int>();
+    List<GameObject> lis_ObjFace = new List<GameObject>();
 
     /// <summary>
     /// Restarts a 4 second timer, so repeated friend-data callbacks lead to only one SetFriend
@@ -166,6 +167,12 @@ public class ControllerSeneBegin : MonoBehaviour
     {
         if (SceneManager.GetActiveScene().name == "Menu" && FB.IsLoggedIn == true)
         {
+            // The avatars of an earlier call make way for the new ones.
+            foreach (GameObject objFace in lis_ObjFace)
+            {
+                Destroy(objFace);
+            }
+            lis_ObjFace.Clear();
 
             List<ObjFriend> lisObjFriend = new List<ObjFriend>();
 
@@ -195,6 +202,7 @@ public class ControllerSeneBegin : MonoBehaviour
 
                             int idTarget = objFriend.score - 1;
                             var objFace = Instantiate(pre_ObjFace, objectSelectMap.transform.GetChild(idTarget).position, Quaternion.identity) as GameObject;
+                            lis_ObjFace.Add(objFace);
                             objFace.gameObject.transform.SetParent(objectSelectMap.transform.GetChild(idTarget).transform);
                             objFace.gameObject.transform.localPosition = new Vector3(0, 0, 0);
                             objFace.gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = objFriend.sprite;
@@ -206,6 +214,7 @@ public class ControllerSeneBegin : MonoBehaviour
                 if (GameState.GetMapMax() >= 1 && GameState.GetUserSprite() != null)
                 {
                     var objFace = Instantiate(pre_ObjFace, objectSelectMap.transform.GetChild(GameState.GetMapMax() - 1).position, Quaternion.identity) as GameObject;
+                    lis_ObjFace.Add(objFace);
                     objFace.gameObject.transform.SetParent(objectSelectMap.transform.GetChild(GameState.GetMapMax() - 1).transform);
                     objFace.gameObject.transform.localPosition = new Vector3(0, 0, 0);
                     objFace.gameObject.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = GameState.GetUserSprite();
@@ -232,6 +241,7 @@ public class TimeMobie
 
     public TimeMobie(string type, int y, int mo, int d, int h, int mi, int s)
     {
+        this.type = type;
         this.year = y;
         this.month = mo;
         this.date = d;
@@ -248,6 +258,7 @@ public class TimeMobie
 
     public TimeMobie(string type)
     {
+        this.type = type;
         year = PlayerPrefs.GetInt("year" + type);
         month = PlayerPrefs.GetInt("month" + type);
         date = PlayerPrefs.GetInt("date" + type);
@@ -258,11 +269,12 @@ public class TimeMobie
 
     public TimeMobie()
     {
-        year = System.DateTime.Now.Year;
-        month = System.DateTime.Now.Month;
-        date = System.DateTime.Now.Day;
-        hour = System.DateTime.Now.Hour;
-        minute = System.DateTime.Now.Minute;
-        second = System.DateTime.Now.Second;
+        System.DateTime now = System.DateTime.Now;
+        year = now.Year;
+        month = now.Month;
+        date = now.Day;
+        hour = now.Hour;
+        minute = now.Minute;
+        second = now.Second;
     }
 }

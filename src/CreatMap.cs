@@ -237,7 +237,7 @@ public class CreatMap : MonoBehaviour
         }
         string valueString = "Wave" + wIndex + "\n";
         // value from sort small enemy => big enemy
-        for (int i = 1; i < numberSortEnemy; i++)
+        for (int i = 1; i <= numberSortEnemy; i++)
         {
             int k = 0;
             foreach (string v1 in v)
@@ -327,8 +327,8 @@ public class CreatMap : MonoBehaviour
     private List<FireCreackerParameter> LiChoseFires(string type, int money, List<FireCreackerParameter> fCrackerPlaying,
         List<FireCreackerParameter> fCracker)
     {
-        // The upgrade branch adds to the caller's list itself, so the previous wave's list is
-        // extended in place.
+        // Both branches change the caller's list itself, so the previous wave's list is extended
+        // (new towers) or updated (an upgrade replaces the tower) in place.
         List<FireCreackerParameter> lisReturn = fCrackerPlaying;
 
         if (type == "New")
@@ -358,7 +358,8 @@ public class CreatMap : MonoBehaviour
                     if (money >= f.moneyBuy)
                     {
                         money -= f.moneyBuy;
-                        lisReturn.Add(f);
+                        // The tower now counts at its new level, with all that was paid for it.
+                        lisReturn[index1] = new FireCreackerParameter(f.name, f.level, f.fireHearted, fCrackerPlaying[index1].moneyBuy + f.moneyBuy);
                     }
                 }
             }
@@ -413,8 +414,8 @@ public class CreatMap : MonoBehaviour
             else
             {
                 index1--;
-                // Index 0 is never tried, because reaching it wraps back to the end of the list.
-                if (index1 <= 0)
+                // Past index 0 it wraps back to the end of the list.
+                if (index1 < 0)
                 {
                     index1 = fCracker.Count - 1;
                 }

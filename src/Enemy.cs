@@ -178,9 +178,10 @@ public class Enemy : MonoBehaviour
             else
             {
                 // While stopped or under SlowAll the index is pulled back by the step that the end
-                // of this iteration adds again, so the enemy holds its path position.
+                // of this iteration adds again (at least 1) and the loop's own 1, so the enemy holds
+                // its path position.
                 tempStep = (int)(GetSpeedMove() * testDevice / tempRaDie);
-                i -= tempStep;
+                i -= (tempStep == 0 ? 1 : tempStep) + 1;
                 yield return null;
             }
             yield return new WaitForSeconds(0.001f);
@@ -291,6 +292,8 @@ public class Enemy : MonoBehaviour
                 // during the half second before it is deactivated.
                 gameObject.layer = (int)LayerIndex.CirlceCollider;
                 StartCoroutine(SetActiveFalseObj(gameObject, 0.5f));
+                // Switching off stops the walk that would destroy it at the path's end.
+                Destroy(gameObject, 0.5f);
             }
         }
     }
@@ -373,7 +376,8 @@ public class Enemy : MonoBehaviour
             {
                 EffectWhenCatrigded(efxCartrigdedSlow);
             }
-            // SlowAll lasts 10 seconds per trigger and then resets speed to the default.
+            // SlowAll lasts 10 seconds from the latest trigger and then resets speed to the default.
+            CancelInvoke("SetOffIsSlowAll");
             Invoke("SetOffIsSlowAll", 10f);
         }
         if(colli.gameObject.name=="DesAllEnemy")

@@ -95,8 +95,8 @@ public class EnemyMoveController : MonoBehaviour
 		{
 			return;
 		}
-		// Dead enemies keep their object for a moment (heart below 0) and are then switched off;
-		// those that reached the end are destroyed.
+		// Dead enemies keep their object for a moment (heart below 0) and are then switched off and
+		// destroyed, as are those that reached the end.
 		foreach (Enemy e in lis_Enemy)
 		{
 			if (e != null && e.gameObject.activeInHierarchy && e.heart > 0)

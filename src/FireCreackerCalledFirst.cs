@@ -101,7 +101,7 @@ public class FireCreackerCalledFirst : MonoBehaviour {
 
             land.SetActive(false);
             // On map 1 a failed placement shows the tutorial hand again, unless it was turned off.
-            if(GameController.instan.isOffHand == false && check == false && GameController.instan.mapIndex == 1)
+            if(GameController.instan.isOffHand == false && !(check && check1.Length == 0 && Vector2.Distance(posAppear, transform.position) > 0.5f) && GameController.instan.mapIndex == 1)
             {
                 GameController.instan.OnHandTest();
             }

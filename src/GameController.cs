@@ -512,16 +512,15 @@ public class GameController : MonoBehaviour
 
 	/// <summary>
 	/// Stars follow remaining health against the starting value. With 30 health: 30 or more gives
-	/// 5, 28-29 gives 4, 22-27 gives 3, 16-21 gives 2, 15 or less gives 1. Note that calling this
-	/// at full health also increments the rate-note counter as a side effect, and it is called more
-	/// than once per win.
+	/// 5, 28-29 gives 4, 22-27 gives 3, 16-21 gives 2, 15 or less gives 1. At full health the first
+	/// call of a win also shows the rate note and counts it.
 	/// </summary>
 	private int GetStarMap()
 	{
 		int result = 1;
 		if (this.helth >= this.helthDefault)
 		{
-			if (PlayerPrefs.GetInt("NoteRate", 0) < 10)
+			if (PlayerPrefs.GetInt("NoteRate", 0) < 10 && !this.objNoteRate.activeSelf)
 			{
 				this.objNoteRate.SetActive(true);
 				PlayerPrefs.SetInt("NoteRate", PlayerPrefs.GetInt("NoteRate", 0) + 1);
@@ -685,12 +684,15 @@ public class GameController : MonoBehaviour
 		this.helth += h;
 		UiGame.instan.SpringyObj(this.labelHealth.gameObject, new Vector3(1.4f, 1.4f, 0f), 0.1f);
 		// Health is clamped at 0 and the game is marked ended at once, but YouLose runs only after
-		// timeEndGame seconds; further hits then just keep it at 0.
+		// timeEndGame seconds, once; further hits then just keep it at 0.
 		if (this.helth <= 0)
 		{
 			this.helth = 0;
+			if (!GameController.isEndGame)
+			{
+				base.Invoke("YouLose", this.timeEndGame);
+			}
 			GameController.isEndGame = true;
-			base.Invoke("YouLose", this.timeEndGame);
 		}
 		this.DisplayText();
 	}

@@ -73,7 +73,8 @@ public class Gift : MonoBehaviour {
 				doubleGcoin = xGcoinEven;
 			}
 		}
-		else if(tNow.month > tEvent.month || tNow.year > tEvent.year)
+		// Across a month or year end, the dayEven days are counted on the calendar.
+		else if((tNow.month > tEvent.month || tNow.year > tEvent.year) && (tEvent.year == 0 || DateTime.Now >= new DateTime(tEvent.year, tEvent.month, tEvent.date, tEvent.hour, tEvent.minute, tEvent.second).AddDays(dayEven)))
 		{
 			doubleGcoin = xGcoinEven;
 		}

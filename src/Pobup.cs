@@ -40,8 +40,16 @@ public class Pobup : MonoBehaviour {
 
 	void Awake()
 	{
-		if(instan == null) instan = this;
-		DontDestroyOnLoad(gameObject);
+		if(instan == null)
+		{
+			instan = this;
+			DontDestroyOnLoad(gameObject);
+		}
+		else
+		{
+			// The scene's copy on a return to the menu: the kept one goes on.
+			Destroy(gameObject);
+		}
 	}
 
 

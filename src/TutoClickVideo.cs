@@ -59,6 +59,7 @@ public class TutoClickVideo : MonoBehaviour {
 		} else {
 			isInternet = true; 
 		}
+		www.Dispose ();
 	}
 	/// <summary>
 	/// Every tutorial hint is hidden first, so at most the hint of the new state is shown
@@ -77,9 +78,9 @@ public class TutoClickVideo : MonoBehaviour {
 		}
 		if (type == typeClickVideo.clickGetMoney) {
 			// When the AdColony controller is missing, the call throws and the video is still
-			// attempted through State2.
+			// attempted through State2. From state 1 the move to state 2 shows the video.
 			try {
-				if (AdColonyControllerB.instan.IsLoadVideoAdcolony ()) {
+				if (state != 1 && AdColonyControllerB.instan.IsLoadVideoAdcolony ()) {
 					State2 ();
 				}
 			

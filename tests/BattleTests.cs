@@ -211,9 +211,13 @@ public class BattleTests
 		h.Run("drag Button_BuyFireCreacker1 " + Land2[0]);
 		int money = Money();
 		h.Run("click ButtonWave");
-		Until(h, () => Enemies().Count(Dead) >= 3, 20);
-		Assert.True(Enemies().Count(Dead) >= 3);
-		Assert.Equal(money + Enemies().Where(Dead).Sum(Reward), Money());
+		HashSet<Enemy> dead = new HashSet<Enemy>();
+		Until(h, () => { dead.UnionWith(Enemies().Where(Dead)); return dead.Count >= 3; }, 20, 0.1f);
+		Assert.True(dead.Count >= 3);
+		Assert.Equal(money + dead.Sum(Reward), Money());
+		// The dead leave the scene.
+		h.Run("wait 1");
+		Assert.All(dead, e => Assert.True(e == null));
 	}
 
 	// Map 6's middle run: a gun here meets the first waves' tougher enemies one after another.
@@ -314,9 +318,10 @@ public class BattleTests
 		h.Run("click ButtonWave");
 		Until(h, () => Session.Text("TextNumberFireCreacker7") == "1", 25);
 		Assert.Equal("1", Session.Text("TextNumberFireCreacker7"));
-		Func<int> hurt = () => Enemies().Count(e => Dead(e) || e.heart < (float)Build.Get(e, "heartMax"));
-		int before = hurt();
+		HashSet<Enemy> seen = new HashSet<Enemy>();
+		Func<int> hurt = () => { seen.UnionWith(Enemies()); return seen.Count(e => Dead(e) || e.heart < (float)Build.Get(e, "heartMax")); };
 		Strike(h, 7, 60);
+		int before = hurt();
 		Assert.Equal("0", Session.Text("TextNumberFireCreacker7"));
 		h.Run("wait 1.5");
 		Assert.True(hurt() > before);
@@ -414,7 +419,7 @@ public class BattleTests
 	[Fact]
 	public void HealthZeroLosesWithTheRestartPanel()
 	{
-		Host h = Session.Map(2, "GCoin", 7);
+		Host h = Session.Map(7, "GCoin", 7);
 		h.Run("click ButtonWave");
 		Until(h, () => Health() == 0, 90, 2);
 		Assert.Equal(0, Health());
@@ -424,8 +429,8 @@ public class BattleTests
 		Assert.False(Session.Obj("Star1").activeInHierarchy);
 		Assert.Equal("", Session.Text("LabelCountTimeNextWave"));
 		Assert.Equal(7, PlayerPrefs.GetInt("GCoin", 0));
-		Assert.Equal(0, GameState.GetStar(2));
-		Assert.Equal(2, GameState.GetMapMax());
+		Assert.Equal(0, GameState.GetStar(7));
+		Assert.Equal(7, GameState.GetMapMax());
 		Assert.Equal(Pobup.youLose, PlayerPrefs.GetInt("starMission", 0));
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -456,10 +461,10 @@ public class BattleTests
 	}
 
 	/// <summary>Runs CreatMap's Start as its editor tool would (map 3's settings) with a seed; the wave text it printed.</summary>
-	static string Generate(int seed, out CreatMap c)
+	static string Generate(int seed, out CreatMap c, int numberSortEnemy = 9)
 	{
 		c = Build.Add<CreatMap>(EngineHost.Prefab(Build.Obj("CreatMapTest")), "mapIndex", 3, "waveMax", 5, "enemyMax", 4,
-			"numberFireCrackerUpdate", 12, "moneyStart", 330, "difficleIndex", 2, "numberSortEnemy", 9);
+			"numberFireCrackerUpdate", 12, "moneyStart", 330, "difficleIndex", 2, "numberSortEnemy", numberSortEnemy);
 		c.dataMap = ScriptableObject.CreateInstance<CrateDataMap>();
 		string text = "";
 		EngineHost.Log = s => text += s;
@@ -500,6 +505,14 @@ public class BattleTests
 				Assert.True(i == 0 || got[i - 1].enemySort < got[i].enemySort);
 			}
 		}
+		// The highest enemy sort allowed (numberSortEnemy) is written like the others.
+		Generate(7, out c, 6);
+		Assert.Contains(c.dataMap.parameterMap, w => w.lisEnemySortInWave.Any(e => e.enemySort == 6));
+		Assert.DoesNotContain(c.dataMap.parameterMap, w => w.lisEnemySortInWave.Any(e => e.enemySort > 6));
+		// An upgrade replaces the gun by its next level, which then counts all that was paid for it.
+		List<FireCreackerParameter> guns = new List<FireCreackerParameter> { c.fireCreacker[0] };
+		typeof(CreatMap).GetMethod("LiChoseFires", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { "FireCrackerUp", 20, guns, c.fireCreacker });
+		Assert.Equal(new[] { (2, 477, 40) }, guns.Select(g => (g.level, g.fireHearted, g.moneyBuy)));
 	}
 
 	[Fact]

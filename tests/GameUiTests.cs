@@ -22,7 +22,7 @@ public class GameUiTests
 		return h;
 	}
 
-	/// <summary>Map 2 played without a gun until the end panel shows.</summary>
+	/// <summary>Map 7 played without a gun until the end panel shows.</summary>
 	static void Lose(Host h)
 	{
 		h.Run("click ButtonWave");
@@ -137,6 +137,10 @@ public class GameUiTests
 		Assert.NotEmpty(road);
 		Assert.All(held, e => Assert.Equal(e.Value, e.Key.transform.position));
 		Assert.Equal("+", Session.Text("NumberItem5"));
+		// When the freeze ends they walk on from where they were held.
+		Vector3[] path = MapBuilder.PathPoints(4);
+		for (int i = 0; i < 200 && held.All(e => e.Key != null && e.Key.transform.position == e.Value); i++) h.Run("wait 0.05");
+		Assert.All(held, e => Assert.InRange(System.Array.IndexOf(path, e.Key.transform.position) - System.Array.IndexOf(path, e.Value), 0, 20));
 	}
 
 	[Fact]
@@ -276,10 +280,18 @@ public class GameUiTests
 		Host h = Session.Map(4);
 		h.Run("app pause");
 		Assert.NotEqual("", Session.Text("Back Map"));
+		h.Run("app resume");
 		h.Run("tap 0 0");
 		Assert.Equal("", Session.Text("Back Map"));
 		Assert.Equal("", Session.Text("NumberItem1"));
 		Assert.Equal(1f, Time.timeScale);
+		// Going away closes an open setting panel; back a second later, a tap still opens the items.
+		h.Run("click ButtonSetting");
+		h.Run("app pause");
+		h.Run("wait 1");
+		h.Run("app resume");
+		h.Run("tap 0 0");
+		Assert.NotEqual("", Session.Text("NumberItem1"));
 	}
 
 	[Fact]
@@ -300,7 +312,7 @@ public class GameUiTests
 	[Fact]
 	public void EscapeTogglesSettingAndAtEndOfGameGoesBackToMenu()
 	{
-		Host h = Session.Map(2);
+		Host h = Session.Map(7);
 		h.Run("key Escape");
 		Assert.NotEqual("", Session.Text("Back Map"));
 		h.Run("key Escape");
@@ -351,7 +363,7 @@ public class GameUiTests
 	[Fact]
 	public void PanelButtonsDoNotSlideTheItemPanel()
 	{
-		Host h = Session.Map(2);
+		Host h = Session.Map(7);
 		h.Run("click ButtonPause");
 		Assert.Contains("* Share: screenshot", h.Run("click ButtonScreenShot"));
 		Assert.Equal("", Session.Text("NumberItem1"));

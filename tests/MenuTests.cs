@@ -63,8 +63,8 @@ public class MenuTests : IDisposable
 		host.Run("click Back Map");
 		host.Run("wait 7");
 		Assert.Equal("Menu", Scene());
-		// The Menu's start shows the friends already fetched and again once the fresh answer is in.
-		Assert.Equal(new[] { "Ann" }, Avatars("2").Distinct());
+		// The Menu's start shows the friends already fetched, then the fresh answer in their place.
+		Assert.Equal(new[] { "Ann" }, Avatars("2"));
 	}
 
 	// ---- Play and choosing a map ----
@@ -76,6 +76,12 @@ public class MenuTests : IDisposable
 		host.Run("click ButtonPlay");
 		host.Run("wait 2");
 		host.Run("click 4");
+		host.Run("wait 2");
+		Assert.Equal("Menu", Scene());
+		Assert.Equal(1, PlayerPrefs.GetInt("Map"));
+		// A collider of the scene that is not a map (a decoration) chooses nothing.
+		Build.Box(Build.Obj("Cloud", null, 4f, 3f), 1f, 1f);
+		host.Run("tap 4 3");
 		host.Run("wait 2");
 		Assert.Equal("Menu", Scene());
 		Assert.Equal(1, PlayerPrefs.GetInt("Map"));
@@ -351,16 +357,19 @@ public class MenuTests : IDisposable
 		Assert.NotEqual("", Session.Text("TextMission"));
 		Assert.Equal(3, GameState.GetMapMax());
 		Assert.Contains(MissionColor(), (List<Color>)Build.Get(Pobup.instan, "lis_ColorWin"));
-		host.Run("click 2");
+		host.Run("click 3");
 		host.Run("wait 4");
 		host.Run("click ButtonWave");
 		host.Run("click ButtonFaster");
 		host.Run("wait 40");
+		Assert.Equal("0", Session.Text("LabelHealth"));
 		host.Run("click Back Map");
 		host.Run("wait 4");
 		Assert.Equal("Menu", Scene());
 		Assert.NotEqual("", Session.Text("TextMission"));
 		Assert.Contains(MissionColor(), (List<Color>)Build.Get(Pobup.instan, "lis_ColorFail"));
+		// Each Menu load brings the scene's copy of the pop-up; only the first is kept.
+		Assert.Single(EngineHost.SceneObjects(), o => o.name == "Pobup");
 	}
 
 	// ---- map swipe ----

@@ -105,7 +105,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>A web request that goes nowhere: done one frame after it was made; error "no internet" when offline.</summary>
-	public class WWW
+	public class WWW : IDisposable
 	{
 		readonly long made = EngineHost.step;
 		readonly string failure;
@@ -115,11 +115,12 @@ namespace UnityEngine
 		}
 		public bool isDone { get { return EngineHost.step > made; } }
 		public string error { get { return isDone ? failure : null; } }
+		public void Dispose() { }
 	}
 
 	/// <summary>A Java object on a phone whose installed apps are AndroidJavaClass.installedPackages: enough for the
 	/// UnityPlayer.currentActivity -> getPackageManager -> getInstalledPackages -> size/get -> packageName chain.</summary>
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		internal readonly string className;
 		internal object payload;
@@ -130,6 +131,7 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args) { return As<T>(Answer(methodName, args)); }
 		public T Get<T>(string fieldName) { return As<T>(Field(fieldName)); }
 		public T GetStatic<T>(string fieldName) { return As<T>(Field(fieldName)); }
+		public void Dispose() { }
 
 		static T As<T>(object v)
 		{

@@ -72,7 +72,7 @@ namespace UnityEngine
 			coroutines.Clear(); timers.Clear(); destroyQueue.Clear(); contacts.Clear();
 			mouseTarget = null;
 			scenes.Clear(); sceneIndex = -1; sceneName = ""; pendingLoad = -1;
-			step = 0; inFrame = false; inEndOfFrame = false; building = 0;
+			step = 0; inFrame = false; inEndOfFrame = false; building = 0; background = false;
 			Time.ResetAll(); Input.ResetAll(); PlayerPrefs.ResetAll();
 			Reports.Clear(); Exceptions.Clear(); quitRequested = false;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -146,18 +146,23 @@ namespace UnityEngine
 		/// <summary>All live scene GameObjects, inactive ones included, in creation order.</summary>
 		public static List<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.isAsset).ToList(); }
 
+		/// <summary>The app is in the background: frames run no script, only real time passes.</summary>
+		static bool background;
+
 		/// <summary>OnApplicationPause(paused) to every active and enabled script.</summary>
 		public static void ApplicationPause(bool paused)
 		{
+			background = paused;
 			foreach (MonoBehaviour mb in behaviours.ToArray())
 				if (mb.awoken && mb.isActiveAndEnabled) Messages.Send(mb, "OnApplicationPause", paused, true);
 		}
 
 		// ---- frames ----
 
-		/// <summary>One frame of 1/60 s.</summary>
+		/// <summary>One frame of 1/60 s (in the background, 1/60 s of real time only).</summary>
 		public static void Frame()
 		{
+			if (background) { Time.realD += Time.Frame; return; }
 			step++;
 			inFrame = true;
 			try
