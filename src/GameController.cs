@@ -40,10 +40,10 @@ public class GameController : MonoBehaviour
 	[SerializeField]
 	private AudioClip clipFalse;
 
-	[RangeAttribute(0f, 20f)]
+	[Range(0f, 20f)]
 	public int numberRoadRandom;
 
-	[RangeAttribute(0.01f, 1f)]
+	[Range(0.01f, 1f)]
 	public float widthRoad;
 
 	[SerializeField]
@@ -159,10 +159,10 @@ public class GameController : MonoBehaviour
 		// The flag is static and survives scene reloads, so it must be cleared here or a restarted
 		// level would begin already ended.
 		GameController.isEndGame = false;
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.objectMap[this.mapIndex - 1], this.objectMap[this.mapIndex - 1].transform.position, Quaternion.identity) as GameObject;
+		GameObject objMap = Instantiate(this.objectMap[this.mapIndex - 1], this.objectMap[this.mapIndex - 1].transform.position, Quaternion.identity) as GameObject;
 		// The map prefab must contain a direct child named "EnemyMoveController", otherwise this
 		// lookup fails and wave calls have nothing to drive.
-		this.enemyMoveControllerScript = gameObject.transform.FindChild("EnemyMoveController").GetComponent<EnemyMoveController>();
+		this.enemyMoveControllerScript = objMap.transform.FindChild("EnemyMoveController").GetComponent<EnemyMoveController>();
 		GameController.numberFireCreacker = 0;
 		this.helthDefault = this.helth;
 		this.DisplayMoneyEnoughBuyFire(this.money);
@@ -176,7 +176,7 @@ public class GameController : MonoBehaviour
 		{
 			this.labelMap.text = "GIFT";
 		}
-		base.Invoke("DelayUnlockAchievent", 1f);
+		Invoke("DelayUnlockAchievent", 1f);
 		// -10 is the sentinel that makes DisplayTextGcoin read the saved coin total.
 		this.DisplayTextGcoin(-10);
 		// Exceptions from the mission popup are swallowed so a scene without it still loads.
@@ -203,13 +203,7 @@ public class GameController : MonoBehaviour
 		{
 			number = 0;
 		}
-		this.tex_NumberEnemyInWave.text = string.Concat(new object[]
-		{
-			string.Empty,
-			number,
-			"/",
-			this.numberEnemyMaxInWave
-		});
+		this.tex_NumberEnemyInWave.text = string.Empty + number + "/" + this.numberEnemyMaxInWave;
 		this.obj_BackgroundTextNumberEnemy.SetActive(true);
 		if (isSea)
 		{
@@ -281,7 +275,7 @@ public class GameController : MonoBehaviour
 		catch
 		{
 		}
-		base.StartCoroutine(this.ButtonWinPauseFail("Fail"));
+		StartCoroutine(this.ButtonWinPauseFail("Fail"));
 	}
 
 	public void YouWin()
@@ -290,31 +284,31 @@ public class GameController : MonoBehaviour
 		// Coins are saved at the moment of winning, before the delayed win screen counts them up
 		// on screen.
 		this.AddGcoin();
-		base.Invoke("DelayYouWin", this.timeEndGame);
+		Invoke("DelayYouWin", this.timeEndGame);
 	}
 
 	private void AddGcoin()
 	{
 		int starMap = this.GetStarMap();
-		int num = 0;
+		int gcoinWin = 0;
 		// Rewards add up for every star earned, so three stars pay Star1 + Star2 + Star3.
 		for (int i = 1; i <= starMap; i++)
 		{
-			num += this.GetGcoinNumberStar(i);
+			gcoinWin += this.GetGcoinNumberStar(i);
 		}
-		SaveItem.AddCoin(num);
+		SaveItem.AddCoin(gcoinWin);
 	}
 
 	private void DelayYouWin()
 	{
 		ButtonGame.instan.PauseGame(PauseType.endGame);
-		base.StartCoroutine(this.ButtonWinPauseFail("Win"));
+		StartCoroutine(this.ButtonWinPauseFail("Win"));
 		print("YOU WIN");
 	}
 
 	public void PauseGameToSetting()
 	{
-		base.StartCoroutine(this.ButtonWinPauseFail("Pause"));
+		StartCoroutine(this.ButtonWinPauseFail("Pause"));
 	}
 
 	/// <summary>
@@ -399,13 +393,13 @@ public class GameController : MonoBehaviour
 				this.FixButtonEndGame(nameButton, this.youLose.transform.GetChild(0).transform.GetChild(0).gameObject, false);
 				// Waits in real time so the delay still runs while the game is paused for the end
 				// screen.
-				yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
+				yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
 				this.tex_GCoin.gameObject.SetActive(true);
 				this.youLose.SetActive(true);
 				this.CallSoundSingle(this.clipWin);
 				this.youLose.transform.GetChild(0).gameObject.GetComponent<SpriteRenderer>().sprite = this.spriteWin;
 				this.youLose.transform.GetChild(0).transform.GetChild(1).gameObject.SetActive(false);
-				base.StartCoroutine(this.DisplayStarWin(this.youLose.transform.GetChild(1).gameObject));
+				StartCoroutine(this.DisplayStarWin(this.youLose.transform.GetChild(1).gameObject));
 				yield return null;
 			}
 			else if (type == "Fail")
@@ -425,7 +419,7 @@ public class GameController : MonoBehaviour
 					btnName.faceBook
 				};
 				this.FixButtonEndGame(nameButton, this.youLose.transform.GetChild(0).transform.GetChild(0).gameObject, false);
-				yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
+				yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(3f));
 			}
 			else
 			{
@@ -476,7 +470,6 @@ public class GameController : MonoBehaviour
 			this.isUseItem = true;
 			this.youLose.SetActive(false);
 		}
-		yield break;
 	}
 
 	public void OnOffYouLose(bool isOn)
@@ -542,20 +535,20 @@ public class GameController : MonoBehaviour
 		return result;
 	}
 
-	private IEnumerator DisplayStarWin(GameObject objectObject)
+	private IEnumerator DisplayStarWin(GameObject objStar)
 	{
-		yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(1.68f));
+		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(1.68f));
 		int numberStar = this.GetStarMap();
 		int i = 0;
 		// A do-while means at least one star is always shown, which matches the minimum result of
 		// 1.
 		do
 		{
-			objectObject.transform.GetChild(i).gameObject.SetActive(true);
+			objStar.transform.GetChild(i).gameObject.SetActive(true);
 			this.CallSoundSingle(this.clipStarWin);
-			yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.268f));
+			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.268f));
 			i++;
-			yield return base.StartCoroutine(this.DisplayGCoin(i));
+			yield return StartCoroutine(this.DisplayGCoin(i));
 		}
 		while (i < numberStar);
 		// Counts the coin label up from the balance before this win in steps of stepCoin + 5 (10
@@ -568,15 +561,14 @@ public class GameController : MonoBehaviour
 			gcoinCurrent += numberGcoinInStar;
 			this.DisplayTextGcoin(gcoinCurrent);
 			this.CallSoundSingle(this.clipGCoinWin);
-			yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.0268f));
+			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.0268f));
 			j += numberGcoinInStar;
 		}
-		yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.8f));
+		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.8f));
 		// Resets the gift multiplier once the win screen has run, so the next level pays normally.
 		GameData.xGcoin = 1;
-		yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.68f));
+		yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.68f));
 		ButtonGame.instan.ShowFullBanner();
-		yield break;
 	}
 
 	private IEnumerator DisplayGCoin(int number_star)
@@ -584,7 +576,7 @@ public class GameController : MonoBehaviour
 		int gcoinInStar = this.GetGcoinNumberStar(number_star);
 		// Counts up from the previous running total to include this star's coins, then adds them
 		// to the total for the next star.
-		yield return base.StartCoroutine(this.DisplayGCoinToCoin(gcoinInStar + this.totalGoinEndGame, this.totalGoinEndGame, this.stepCoin, true, this.tex_GCoin));
+		yield return StartCoroutine(this.DisplayGCoinToCoin(gcoinInStar + this.totalGoinEndGame, this.totalGoinEndGame, this.stepCoin, true, this.tex_GCoin));
 		this.totalGoinEndGame += gcoinInStar;
 		yield return null;
 	}
@@ -607,7 +599,7 @@ public class GameController : MonoBehaviour
 			}
 			this.CallSoundSingle(this.clipGCoinWin);
 			i += step;
-			yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.0368f));
+			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.0368f));
 		}
 		while (i < coinTarget);
 		label.text = string.Empty + i + "G";
@@ -624,7 +616,7 @@ public class GameController : MonoBehaviour
 			UiGame.instan.SpringyObj(label.gameObject, new Vector3(2f, 2f, 0f), 0.2f);
 			this.CallSoundSingle(this.clipGCoinWin);
 			i += step;
-			yield return base.StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.0368f));
+			yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.0368f));
 		}
 		while (i < moneyTarget);
 		label.text = string.Empty + i + "$";
@@ -690,7 +682,7 @@ public class GameController : MonoBehaviour
 			this.helth = 0;
 			if (!GameController.isEndGame)
 			{
-				base.Invoke("YouLose", this.timeEndGame);
+				Invoke("YouLose", this.timeEndGame);
 			}
 			GameController.isEndGame = true;
 		}
@@ -710,7 +702,7 @@ public class GameController : MonoBehaviour
 	public void Alarm()
 	{
 		this.objectAlarm.SetActive(true);
-		base.Invoke("OffAlarm", 1.86f);
+		Invoke("OffAlarm", 1.86f);
 	}
 
 	public void OnOffAlarm(string type)
@@ -745,13 +737,7 @@ public class GameController : MonoBehaviour
 	public void DisplayText()
 	{
 		this.labelMoney.text = this.money + "$";
-		this.labelWave.text = string.Concat(new object[]
-		{
-			"WAVE ",
-			this.wave,
-			"/",
-			this.numberMaveInMap
-		});
+		this.labelWave.text = "WAVE " + this.wave + "/" + this.numberMaveInMap;
 		this.labelHealth.text = string.Empty + this.helth;
 	}
 
@@ -783,13 +769,13 @@ public class GameController : MonoBehaviour
 	{
 		// The tutorial hand points at the first marked spot that has no firecracker; the animator
 		// receives the 1-based spot number, and when every spot is filled the hand is hidden.
-		int num = this.PosPutFirecrackerIndex();
-		if (num != -1)
+		int indexPos = this.PosPutFirecrackerIndex();
+		if (indexPos != -1)
 		{
 			this.isOffHand = false;
 			Camera.main.gameObject.GetComponent<CameraController>().SetDefaultCamera();
 			this.objHand.SetActive(true);
-			this.objHand.transform.GetChild(0).gameObject.GetComponent<Animator>().SetInteger("TypeHand", num);
+			this.objHand.transform.GetChild(0).gameObject.GetComponent<Animator>().SetInteger("TypeHand", indexPos);
 		}
 		else
 		{

@@ -44,7 +44,7 @@ public class SoundManager : MonoBehaviour
 	[SerializeField]
 	private TextMesh textButtonSoundTrack;
 
-	private float rd = 23f;
+	private float timeRepeatMusic = 23f;
 
 	private int lazeOldIndex = -10;
 
@@ -68,7 +68,7 @@ public class SoundManager : MonoBehaviour
 		}
 		else if (SoundManager.instan != this)
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 		// Restores the saved settings at startup; both keys default to 1, so sound and music start
 		// on when nothing has been saved.
@@ -89,10 +89,10 @@ public class SoundManager : MonoBehaviour
 		{
 			this.textButtonSoundTrack.text = "Music Off";
 		}
-		// The interval is read once here, so later changes to rd in RandomizeMusic do not alter
+		// The interval is read once here, so later changes to timeRepeatMusic in RandomizeMusic do not alter
 		// the repeat rate, which stays 23 seconds.
-		base.InvokeRepeating("RandomSoundTrack", 0f, this.rd);
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		InvokeRepeating("RandomSoundTrack", 0f, this.timeRepeatMusic);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	private bool StartScenePlaySoundNormal()
@@ -155,10 +155,8 @@ public class SoundManager : MonoBehaviour
 		this.sourceLoopSlow.clip = null;
 		this.sourceLoopLight.enabled = false;
 		this.sourceLoopLight.clip = null;
-		AudioSource[] array = this.arrSourceSinger;
-		for (int i = 0; i < array.Length; i++)
+		foreach (AudioSource audioSource in this.arrSourceSinger)
 		{
-			AudioSource audioSource = array[i];
 			audioSource.enabled = false;
 		}
 	}
@@ -170,10 +168,8 @@ public class SoundManager : MonoBehaviour
 		this.sourceLoopLaze.enabled = true;
 		this.sourceLoopSlow.enabled = true;
 		this.sourceLoopLight.enabled = true;
-		AudioSource[] array = this.arrSourceSinger;
-		for (int i = 0; i < array.Length; i++)
+		foreach (AudioSource audioSource in this.arrSourceSinger)
 		{
-			AudioSource audioSource = array[i];
 			audioSource.enabled = true;
 		}
 	}
@@ -351,13 +347,13 @@ public class SoundManager : MonoBehaviour
 	{
 		// Picks a new track only when nothing is playing, and a muted track still counts as
 		// playing. An empty clip array would fail on indexing.
-		int num = UnityEngine.Random.Range(0, clip.Length);
+		int indexClip = UnityEngine.Random.Range(0, clip.Length);
 		if (!this.musicSource.isPlaying)
 		{
-			this.musicSource.clip = clip[num];
+			this.musicSource.clip = clip[indexClip];
 			// The new value is 24-28 seconds longer than the clip, e.g. 180-184 for a 156-second
 			// clip; since InvokeRepeating already holds its interval, it has no effect.
-			this.rd = UnityEngine.Random.Range(clip[num].length + 24f, clip[num].length + 28f);
+			this.timeRepeatMusic = UnityEngine.Random.Range(clip[indexClip].length + 24f, clip[indexClip].length + 28f);
 			this.musicSource.Play();
 		}
 	}
