@@ -166,38 +166,37 @@ public class CreatMap : MonoBehaviour
         List<FireCreackerParameter> lisFireCracker = null;
 
         List<Enemy1> lisEnemy = new List<Enemy1>();
-        lisEnemy.Clear();
         int waveCount = 1;
         lisFireCracker = LiChoseFires("New", moneyStart, lisFireCracker, fCracker);
         lisEnemy = LiRandomEnemy(HeartFire(lisFireCracker), enemy, waveCount);
         WriteFileText(waveCount, lisEnemy);
         waveCount = 2;
-        int actiComeBack = 0;
+        int moneyEnemy = 0;
         do
         {
-            int actitonCam = moneyStart + actiComeBack - MoneyTotalFireCracker(lisFireCracker);
+            int moneyWave = moneyStart + moneyEnemy - MoneyTotalFireCracker(lisFireCracker);
             if (lisFireCracker.Count < numberFireCrackerUpdate)
             {
                 // Below the tower cap there is a one in three chance to buy new level-1 towers;
                 // otherwise, or at the cap, towers are upgraded.
                 if (Random.Range(0, 3) == 0)
                 {
-                    lisFireCracker = LiChoseFires("New", actitonCam, lisFireCracker, fCracker);
+                    lisFireCracker = LiChoseFires("New", moneyWave, lisFireCracker, fCracker);
                 }
                 else
                 {
-                    lisFireCracker = LiChoseFires("FireCrackerUp", actitonCam, lisFireCracker, fCracker);
+                    lisFireCracker = LiChoseFires("FireCrackerUp", moneyWave, lisFireCracker, fCracker);
                 }
             }
             else
             {
-                lisFireCracker = LiChoseFires("FireCrackerUp", actitonCam, lisFireCracker, fCracker);
+                lisFireCracker = LiChoseFires("FireCrackerUp", moneyWave, lisFireCracker, fCracker);
             }
             lisEnemy = LiRandomEnemy(HeartFire(lisFireCracker), enemy, waveCount);
             WriteFileText(waveCount, lisEnemy);
             waveCount++;
             // Rewards of this wave are credited before the next wave's budget is worked out.
-            actiComeBack = actiComeBack + MoneyTotalEnemy(lisEnemy);
+            moneyEnemy = moneyEnemy + MoneyTotalEnemy(lisEnemy);
             lisEnemy.Clear();
         } while (waveCount <= waveMax);
         SaveFileText(path, textWaves);
@@ -209,29 +208,26 @@ public class CreatMap : MonoBehaviour
     /// </summary>
     private void WriteFileText(int wIndex, List<Enemy1> lisEnemy)
     {
-        string huyTest = string.Empty;
+        string textIndex = string.Empty;
         foreach (var e in lisEnemy)
         {
-            huyTest += string.Empty + e.index + "\n";
+            textIndex += string.Empty + e.index + "\n";
         }
 
-        char[] ka = new char[1];
-        ka[0] = '\n';
-
-        string[] v = huyTest.Split(ka);
+        string[] indexes = textIndex.Split('\n');
         // Sorts the enemy numbers in ascending order; the empty piece after the last newline
         // parses as 0 and moves to the front.
-        for (int i = 0; i < v.Length - 1; i++)
+        for (int i = 0; i < indexes.Length - 1; i++)
         {
-            for (int j = i + 1; j < v.Length; j++)
+            for (int j = i + 1; j < indexes.Length; j++)
             {
                 int changeValue1 = 1, changeValue2 = 1;
-                int.TryParse(v[i], out changeValue1);
-                int.TryParse(v[j], out changeValue2);
+                int.TryParse(indexes[i], out changeValue1);
+                int.TryParse(indexes[j], out changeValue2);
                 if (changeValue1 > changeValue2)
                 {
-                    v[i] = string.Empty + changeValue2;
-                    v[j] = string.Empty + changeValue1;
+                    indexes[i] = string.Empty + changeValue2;
+                    indexes[j] = string.Empty + changeValue1;
                 }
             }
         }
@@ -239,17 +235,17 @@ public class CreatMap : MonoBehaviour
         // value from sort small enemy => big enemy
         for (int i = 1; i <= numberSortEnemy; i++)
         {
-            int k = 0;
-            foreach (string v1 in v)
+            int count = 0;
+            foreach (string indexText in indexes)
             {
-                if (v1.Equals(string.Empty + i))
+                if (indexText.Equals(string.Empty + i))
                 {
-                    k++;
+                    count++;
                 }
             }
-            if (k != 0)
+            if (count != 0)
             {
-                valueString += string.Empty + i + ":" + k + ":" + enemy[i - 1].timeAppear + "\n";
+                valueString += string.Empty + i + ":" + count + ":" + enemy[i - 1].timeAppear + "\n";
             }
         }
         textWaves += valueString;
@@ -262,11 +258,7 @@ public class CreatMap : MonoBehaviour
     private void SaveFileText(string path, string text)
     {
         print("Text: " + text);
-        char[] values1 = new char[1];
-        values1[0] = '\n';
-        char[] values2 = new char[1];
-        values2[0] = ':';
-        string[] values = text.Split(values1);
+        string[] values = text.Split('\n');
 
         for (int i = 0; i < values.Length; i++)
         {
@@ -279,7 +271,7 @@ public class CreatMap : MonoBehaviour
             
             while (true)
             {
-                string[] parameterEnemy = values[i].Split(values2);
+                string[] parameterEnemy = values[i].Split(':');
                 if (parameterEnemy.Length >= 2)
                 {
                     int enemyIndex;
@@ -382,7 +374,6 @@ public class CreatMap : MonoBehaviour
 
     private FireCreackerParameter FireCrackerLevel(string nameFireCracker, int level, List<FireCreackerParameter> fCracker)
     {
-        FireCreackerParameter data = null;
         foreach (var fireP in fCracker)
         {
             if (fireP.name == nameFireCracker && fireP.level == level)
@@ -390,7 +381,7 @@ public class CreatMap : MonoBehaviour
                 return fireP;
             }
         }
-        return data;
+        return null;
     }
 
     /// <summary>
@@ -400,7 +391,6 @@ public class CreatMap : MonoBehaviour
     private List<FireCreackerParameter> LiRandomFireCreacker(int money, List<FireCreackerParameter> fCracker)
     {
         List<FireCreackerParameter> lisReturn = new List<FireCreackerParameter>();
-        lisReturn.Clear();
         int err = 0;
         int index1 = fCracker.Count - 1;
         while (checkMoney(money, fCracker) && err < 100)
@@ -437,22 +427,22 @@ public class CreatMap : MonoBehaviour
 
     private int MoneyTotalEnemy(List<Enemy1> enemy)
     {
-        int index = 0;
+        int total = 0;
         foreach (var eMonster in enemy)
         {
-            index += eMonster.moneyDied;
+            total += eMonster.moneyDied;
         }
-        return index;
+        return total;
     }
 
     private int MoneyTotalFireCracker(List<FireCreackerParameter> fCracker)
     {
-        int index = 0;
+        int total = 0;
         foreach (var ff in fCracker)
         {
-            index += ff.moneyBuy;
+            total += ff.moneyBuy;
         }
-        return index;
+        return total;
     }
 
     /// <summary>
@@ -466,15 +456,15 @@ public class CreatMap : MonoBehaviour
         }
         else
         {
-            int money1 = 1000000;
+            int moneyMin = 1000000;
             foreach (FireCreackerParameter ff in fCracker)
             {
-                if (money1 >= ff.moneyBuy)
+                if (moneyMin >= ff.moneyBuy)
                 {
-                    money1 = ff.moneyBuy;
+                    moneyMin = ff.moneyBuy;
                 }
             }
-            if (money < money1)
+            if (money < moneyMin)
             {
                 return false;
             }
@@ -487,7 +477,7 @@ public class CreatMap : MonoBehaviour
     private List<Enemy1> LiRandomEnemy(int heartFire, List<Enemy1> enemyList, int waveCurrent)
     {
         List<Enemy1> lisReturn = new List<Enemy1>();
-        int m1 = 0;
+        int countRound = 0;
         int difficleIndex1 = difficleIndex;
         // Later checks overwrite earlier ones: waves 6–9 add 3, 10–15 add 6, 16 adds 10 and 17 or
         // more adds 20.
@@ -507,55 +497,55 @@ public class CreatMap : MonoBehaviour
         {
             difficleIndex1 = difficleIndex + 20;
         }
-        while (m1 < difficleIndex1)
+        while (countRound < difficleIndex1)
         {
             int fireHeart = heartFire;
-            m1++;
-            int index = Random.Range(1, enemyMax);
-            int minTemp = Random.Range(1, 4);
+            countRound++;
+            int stepUp = Random.Range(1, enemyMax);
+            int stepDown = Random.Range(1, 4);
             if (waveCurrent >= 6 && waveCurrent <= 10)
             {
-                index = Random.Range(1, enemyMax + 2);
-                minTemp = Random.Range(1, 5);
+                stepUp = Random.Range(1, enemyMax + 2);
+                stepDown = Random.Range(1, 5);
             }
             if (waveCurrent > 10 && waveCurrent < 16)
             {
-                index = Random.Range(1, enemyMax + 4);
-                minTemp = Random.Range(2, 6);
+                stepUp = Random.Range(1, enemyMax + 4);
+                stepDown = Random.Range(2, 6);
             }
             else if(waveCurrent >= 17)
             {
-                minTemp = Random.Range(2, 6);
+                stepDown = Random.Range(2, 6);
             }
 
             // Upper type bound is wave number plus a random step, limited to numberSortEnemy; the
-            // lower bound trails the wave number by minTemp.
-            int temp1 = waveCurrent + index;
-            if (temp1 > numberSortEnemy)
+            // lower bound trails the wave number by stepDown.
+            int sortMax = waveCurrent + stepUp;
+            if (sortMax > numberSortEnemy)
             {
-                temp1 = numberSortEnemy;
+                sortMax = numberSortEnemy;
             }
-            int temp = waveCurrent - minTemp;
-            if (temp > temp1)
+            int sortMin = waveCurrent - stepDown;
+            if (sortMin > sortMax)
             {
-                temp = temp1 - minTemp;
+                sortMin = sortMax - stepDown;
             }
-            if (temp < 0)
+            if (sortMin < 0)
             {
-                temp = 0;
+                sortMin = 0;
             }
 
             //Wave1
             if (waveCurrent == 1)
             {
-                temp = 0;
+                sortMin = 0;
                 if (fireHeart <= 860)
                 {
-                    temp1 = 2;
+                    sortMax = 2;
                 }
                 else if (fireHeart <= 468)
                 {
-                    temp1 = 1;
+                    sortMax = 1;
                 }
             }
             //Random enemy
@@ -565,9 +555,9 @@ public class CreatMap : MonoBehaviour
             while (fireHeart > 50 && err < 100)
             {
                 err++;
-                // Random.Range with ints leaves out the upper value, so temp1 itself is never
+                // Random.Range with ints leaves out the upper value, so sortMax itself is never
                 // picked.
-                int eneIndex = Random.Range(temp, temp1);
+                int eneIndex = Random.Range(sortMin, sortMax);
                 if (enemyList[eneIndex].heart <= fireHeart)
                 {
                     lisReturn.Add(enemyList[eneIndex]);
