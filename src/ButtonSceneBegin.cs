@@ -330,7 +330,7 @@ public class ButtonSceneBegin : MonoBehaviour
                                     isChoseMap = false;
                                     int indexChooseMap = 1;
                                     // Only a collider named by a map number chooses a map.
-                                    if (int.TryParse(gameObj.name, out indexChooseMap) && indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true && indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true)
+                                    if (int.TryParse(gameObj.name, out indexChooseMap) && indexChooseMap <= PlayerPrefs.GetInt("MapMax", 1) && SelectMap.GetComponent<Animator>().GetBool("isSelectMap") == true)
                                     {
                                         target.transform.position = gameObj.transform.position;
                                         GameData.xGcoin = 1;

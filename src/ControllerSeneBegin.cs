@@ -174,9 +174,7 @@ public class ControllerSeneBegin : MonoBehaviour
             }
             lis_ObjFace.Clear();
 
-            List<ObjFriend> lisObjFriend = new List<ObjFriend>();
-
-            lisObjFriend = GameState.GetLisObjFriend();
+            List<ObjFriend> lisObjFriend = GameState.GetLisObjFriend();
 
             if (lisObjFriend != null)
             {
@@ -185,8 +183,6 @@ public class ControllerSeneBegin : MonoBehaviour
                 if (lisObjFriend.Count > 0)
                 {
                     List<int> listScores = new List<int>();
-
-                    listScores.Clear();
                     // The player's own map is listed first so no friend avatar lands on top of the
                     // player's avatar.
                     listScores.Add(GameState.GetMapMax());

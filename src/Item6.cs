@@ -82,11 +82,8 @@ public class Item6 : ParentFireCreacker {
 			cartrigdeShoot.gameObject.transform.position = this.gameObject.transform.position;
 			cartrigdeShoot.gameObject.transform.rotation = fireCreackerRotat [4].transform.rotation;
 			cartrigdeShoot.speedMove = speedMoveCartrigde;
-			Vector3 posTarget1 = targetToFire.transform.position;
-			// Copies the target position so the shot keeps flying to where the target was when
-			// fired.
-			Vector3 posTarget2 = new Vector3 (posTarget1.x, posTarget1.y, posTarget1.z);
-			cartrigdeShoot.posTarget = posTarget2;
+			// The position is copied, so the shot keeps flying to where the target was when fired.
+			cartrigdeShoot.posTarget = targetToFire.transform.position;
 			cartrigdeShoot.damage = 99999;
 			lis_CartrigdeItem6 [cartrigdeIndex].SetActive (true);
 			// Unparented so the shot does not follow this object while in flight.
@@ -99,7 +96,7 @@ public class Item6 : ParentFireCreacker {
 			// Starting at 0 percent stops a second shot until DisplayPersend reaches 100 and calls
 			// fired().
 			persend = 0;
-			InvokeRepeating ("DisplayPersend", timeFired / (float)100, timeFired / (float)100);
+			InvokeRepeating ("DisplayPersend", timeFired / 100f, timeFired / 100f);
 			obj_fired.SetActive (false);
 		}
 	}

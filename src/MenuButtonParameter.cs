@@ -284,11 +284,11 @@ public class MenuButtonParameter : MonoBehaviour
 
 	public void PateColorTextCanChose(TextMesh text){
 		// Copies the serialized colour into a new Color on each call.
-		text.color = new Color(colorTextChose.r,colorTextChose.g,colorTextChose.b,colorTextChose.a); 
+		text.color = colorTextChose;
 	}
 
 	public void PateColorTextNormal(TextMesh text){
-		text.color = new Color(colorText.r,colorText.g,colorText.b,colorText.a);
+		text.color = colorText;
 	}
 
 
