@@ -62,9 +62,9 @@ public class ButtonShop : MonoBehaviour {
 				}
 				return;
 			}
-			Ray cameraBtnBuyItem = cameraButton.ScreenPointToRay (Input.mousePosition);
-			Ray cameraBtnBuyGCoin = cameraZoomMove.ScreenPointToRay (Input.mousePosition);
-			Ray cameraBtncameraBuyFirecracker = cameraBuyFirecracker.ScreenPointToRay (Input.mousePosition);
+			Ray rayButton = cameraButton.ScreenPointToRay (Input.mousePosition);
+			Ray rayZoomMove = cameraZoomMove.ScreenPointToRay (Input.mousePosition);
+			Ray rayBuyFirecracker = cameraBuyFirecracker.ScreenPointToRay (Input.mousePosition);
 			// A press only counts as a tap on empty space when none of the three cameras' rays
 			// hits a collider.
 			if (Input.GetMouseButtonDown (0)) {
@@ -75,9 +75,9 @@ public class ButtonShop : MonoBehaviour {
 				// With the menu button at its shown position, taps are not treated as empty space.
 				if (Vector2.Distance (MenuButtonParameter.instan.menuButton.transform.position, MenuButtonParameter.instan.posMenuButtonAppear.position) > 0.1f) {
 					posMouse = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-					if (!Physics.Raycast (cameraBtnBuyItem, out hit)
-					   && !Physics.Raycast (cameraBtnBuyGCoin, out hit)
-					   && !Physics.Raycast (cameraBtncameraBuyFirecracker, out hit)) {
+					if (!Physics.Raycast (rayButton, out hit)
+					   && !Physics.Raycast (rayZoomMove, out hit)
+					   && !Physics.Raycast (rayBuyFirecracker, out hit)) {
 						isClickSpace = true;
 
 					} else {
@@ -109,8 +109,8 @@ public class ButtonShop : MonoBehaviour {
 				AdMobClass.instan.CheckInternet ();
 			} catch {
 			}
-			Ray cameraBtnBuyItem2 = cameraButton.ScreenPointToRay (Input.mousePosition);
-			if (Physics.Raycast (cameraBtnBuyItem2, out hit)) {
+			Ray rayShop = cameraButton.ScreenPointToRay (Input.mousePosition);
+			if (Physics.Raycast (rayShop, out hit)) {
 				GameObject objClickedSkin = hit.collider.gameObject;
 
 				// Shop buttons are told apart by GameObject name, so renaming them in the scene

@@ -50,10 +50,10 @@ public class CameraController : MonoBehaviour {
 		boudaryMapX = pixelWidthMap / 200;
 		boudaryMapY = pixelHeightMap / 200;
 
-		// Makes full zoom show the same width on any aspect: on 16:9, t = 1.33, so size 6 becomes
-		// 4.5.
-		float t = (3 * screenWith) / (screenHeigh * 4);
-		maxZoomSize /= t;
+		// Makes full zoom show the same width on any aspect: on 16:9, ratioScreen = 1.33, so size 6
+		// becomes 4.5.
+		float ratioScreen = (3 * screenWith) / (screenHeigh * 4);
+		maxZoomSize /= ratioScreen;
 		Invoke ("CheckMoveCamera", 0.1f);
 		cameraView = cameraZoom.GetComponent<Camera> ();
 		cameraZoom.GetComponent<Camera>().orthographicSize = minZoomSize;
@@ -64,10 +64,10 @@ public class CameraController : MonoBehaviour {
 		// maxZoomSize.
 		yield return new WaitForSeconds (1f);
 		float speedZoomStart = 0.02f;
-		float zz = minZoomSize;
+		float sizeCurrent = minZoomSize;
 		while (cameraZoom.GetComponent<Camera> ().orthographicSize <= maxZoomSize - speedZoomStart) {
-			zz = Mathf.Lerp (zz, maxZoomSize, speedZoomStart);
-			cameraZoom.GetComponent<Camera> ().orthographicSize = zz;
+			sizeCurrent = Mathf.Lerp (sizeCurrent, maxZoomSize, speedZoomStart);
+			cameraZoom.GetComponent<Camera> ().orthographicSize = sizeCurrent;
 			yield return new WaitForSeconds (0.0001f);
 		}
 	}
@@ -159,13 +159,13 @@ public class CameraController : MonoBehaviour {
 				// at most that far.
 				float distanRun = Vector2.Distance (posOld, posNew);
 
-				Vector3 desTionation;
+				Vector3 destination;
 				if (distanTouchBegan > distanTouchMove) {// Zoom Out
-					desTionation = Vector3.MoveTowards (cameraZoom.transform.position, new Vector3 (-posOld.x, -posOld.y, cameraZoom.transform.position.z), distanRun);
+					destination = Vector3.MoveTowards (cameraZoom.transform.position, new Vector3 (-posOld.x, -posOld.y, cameraZoom.transform.position.z), distanRun);
 				} else { // zoom In
-					desTionation = Vector3.MoveTowards (cameraZoom.transform.position, new Vector3 (posOld.x, posOld.y, cameraZoom.transform.position.z), distanRun);
+					destination = Vector3.MoveTowards (cameraZoom.transform.position, new Vector3 (posOld.x, posOld.y, cameraZoom.transform.position.z), distanRun);
 				}
-				cameraZoom.transform.position = desTionation;
+				cameraZoom.transform.position = destination;
 				distanTouchBegan = distanTouchMove;
 			}
 		}

@@ -295,9 +295,9 @@ public class ChoseItem : MonoBehaviour {
 				if (tutoNumberItem1 > 0) {
 					GameObject objBom1 = Instantiate (obj_item);
 					if (objBom1.GetComponent<BombCalledFirst> () != null) {
-						objBom1.GetComponent<BombCalledFirst> ().checkMoveObjDelegate = CheckMoveHanhTuto1;
+						objBom1.GetComponent<BombCalledFirst> ().checkMoveObjDelegate = CheckMoveHandTuto1;
 					} else if (objBom1.GetComponent<FlyCallFirst> () != null) {
-						objBom1.GetComponent<FlyCallFirst> ().checkMoveObjDelegate = CheckMoveHanhTuto1;
+						objBom1.GetComponent<FlyCallFirst> ().checkMoveObjDelegate = CheckMoveHandTuto1;
 					}
 				}
 				break;
@@ -308,9 +308,9 @@ public class ChoseItem : MonoBehaviour {
 				} else if (tutoNumberItem2 > 0) {
 					GameObject objBom2 = Instantiate (obj_item);
 					if (objBom2.GetComponent<BombCalledFirst> () != null) {
-						objBom2.GetComponent<BombCalledFirst> ().checkMoveObjDelegate = CheckMoveHanhTuto2;
+						objBom2.GetComponent<BombCalledFirst> ().checkMoveObjDelegate = CheckMoveHandTuto2;
 					} else if (objBom2.GetComponent<FlyCallFirst> ()) {
-						objBom2.GetComponent<FlyCallFirst> ().checkMoveObjDelegate = CheckMoveHanhTuto2;
+						objBom2.GetComponent<FlyCallFirst> ().checkMoveObjDelegate = CheckMoveHandTuto2;
 					}
 				}
 				break;
@@ -340,13 +340,13 @@ public class ChoseItem : MonoBehaviour {
 		}
 	}
 
-	void CheckMoveHanhTuto1 ()
+	void CheckMoveHandTuto1 ()
 	{
 		tutoNumberItem1--;
 		DisplayText ();
 	}
 
-	void CheckMoveHanhTuto2 ()
+	void CheckMoveHandTuto2 ()
 	{
 		tutoNumberItem2--;
 		DisplayText ();
@@ -383,9 +383,9 @@ public class ChoseItem : MonoBehaviour {
 			} else {
 				obj_GiftItem.SetActive (false);
 			}
-			int nn = SaveItem.GetNumberItem (enu_nameItem);
-			if (nn > 0) {
-				tex_NumberItem.text = string.Empty + nn;
+			int numberItem = SaveItem.GetNumberItem (enu_nameItem);
+			if (numberItem > 0) {
+				tex_NumberItem.text = string.Empty + numberItem;
 			} else {
 				// "+" prompts the player to buy when the count is 0 or below.
 				tex_NumberItem.text = "+";

@@ -20,7 +20,7 @@ public class FireCreackerCalledFirst : MonoBehaviour {
 
     [SerializeField]
     private  LayerMask layerMaskForbid;
-    bool check;
+    bool isOnLand;
 
     private GameObject land;
 	// Use this for initialization
@@ -57,9 +57,9 @@ public class FireCreackerCalledFirst : MonoBehaviour {
     {
         // Placement needs the circle to touch a layerMaskForbid collider and no 3D "FireCreacker"
         // collider within radius; otherwise the marker turns red.
-        check = (bool)Physics2D.OverlapCircle(transform.position, radius, (int)layerMaskForbid);
-        Collider[] check1 = Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask("FireCreacker"));
-        if (check == false || check1.Length > 0)
+        isOnLand = Physics2D.OverlapCircle(transform.position, radius, layerMaskForbid);
+        Collider[] fireCrackersNear = Physics.OverlapSphere(transform.position, radius, LayerMask.GetMask("FireCreacker"));
+        if (isOnLand == false || fireCrackersNear.Length > 0)
         {
             fireCreackSphere.GetComponent<SpriteRenderer>().color = new Color(1f, 0, 0);
         }
@@ -73,7 +73,7 @@ public class FireCreackerCalledFirst : MonoBehaviour {
 
             //如果此位置是允许调用
 
-            if (check && check1.Length == 0 && Vector2.Distance(posAppear, transform.position)>0.5f)
+            if (isOnLand && fireCrackersNear.Length == 0 && Vector2.Distance(posAppear, transform.position)>0.5f)
             {
 
                 if (checkMoveObjDelegate != null)
@@ -101,7 +101,7 @@ public class FireCreackerCalledFirst : MonoBehaviour {
 
             land.SetActive(false);
             // On map 1 a failed placement shows the tutorial hand again, unless it was turned off.
-            if(GameController.instan.isOffHand == false && !(check && check1.Length == 0 && Vector2.Distance(posAppear, transform.position) > 0.5f) && GameController.instan.mapIndex == 1)
+            if(GameController.instan.isOffHand == false && !(isOnLand && fireCrackersNear.Length == 0 && Vector2.Distance(posAppear, transform.position) > 0.5f) && GameController.instan.mapIndex == 1)
             {
                 GameController.instan.OnHandTest();
             }

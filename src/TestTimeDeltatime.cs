@@ -57,21 +57,21 @@ public class TestTimeDeltatime : MonoBehaviour
     /// </summary>
     void DisPlayParameter()
     {
-        int i = 1;
-        float f = lisTimeCheck[0];
+        int numberMax = 1;
+        float timeStable = lisTimeCheck[0];
         for (int j = 0; j < lisTimeCheck.Count; j++)
         {
-            int n = NumberType(lisTimeCheck[j], lisTimeD);
-            if (i < n)
+            int number = NumberType(lisTimeCheck[j], lisTimeD);
+            if (numberMax < number)
             {
-                i = n;
-                f = lisTimeCheck[j];
+                numberMax = number;
+                timeStable = lisTimeCheck[j];
             }
         }
-        print("DeltaTimeStable: " + f + " number: " + i);
-        PlayerPrefs.SetFloat("DentaTimeStable", f);
+        print("DeltaTimeStable: " + timeStable + " number: " + numberMax);
+        PlayerPrefs.SetFloat("DentaTimeStable", timeStable);
 
-        EnemyMoveController.instan.SetSpeedEnemy(f);
+        EnemyMoveController.instan.SetSpeedEnemy(timeStable);
     }
 
     private int NumberType(float a, List<float> lisFloat)
