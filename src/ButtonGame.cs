@@ -125,7 +125,7 @@ public class ButtonGame : MonoBehaviour
 
 	private RaycastHit hitBuyFireCreacker;
 
-	private float t1;
+	private float timeNextEscape;
 
 	public bool isBuyOnce;
 
@@ -480,8 +480,8 @@ public class ButtonGame : MonoBehaviour
 
 		// Throttles Escape to one toggle per 0.1 s of real time. GetKey fires every frame the key
 		// is held.
-		if (Time.realtimeSinceStartup > t1 && Input.GetKey (KeyCode.Escape)) {
-			t1 = Time.realtimeSinceStartup + 0.1f;
+		if (Time.realtimeSinceStartup > timeNextEscape && Input.GetKey (KeyCode.Escape)) {
+			timeNextEscape = Time.realtimeSinceStartup + 0.1f;
 			if (isSetting == false) {
 				ButtonSetting ();
 			} else {

@@ -67,7 +67,7 @@ public class ButtonSceneBegin : MonoBehaviour
 
     Vector3 posMouseOld;
 
-    float t1;
+    float timeNextEscape;
 
     void Start()
     {
@@ -163,9 +163,9 @@ public class ButtonSceneBegin : MonoBehaviour
         }
         // The 0.3 second gate stops a held Escape key from toggling the quit pop-up back and forth
         // every frame.
-        if ((Time.time > t1 && Input.GetKey(KeyCode.Escape)))
+        if ((Time.time > timeNextEscape && Input.GetKey(KeyCode.Escape)))
         {
-            t1 = Time.time + 0.3f;
+            timeNextEscape = Time.time + 0.3f;
             if (corPobUpQuit != null)
             {
                 StopCoroutine(corPobUpQuit);

@@ -417,12 +417,12 @@ public class CreatMap : MonoBehaviour
 
     private int HeartFire(List<FireCreackerParameter> fCracker)
     {
-        int v = 0;
+        int heartTotal = 0;
         foreach (FireCreackerParameter ff in fCracker)
         {
-            v += ff.fireHearted;
+            heartTotal += ff.fireHearted;
         }
-        return v;
+        return heartTotal;
     }
 
     private int MoneyTotalEnemy(List<Enemy1> enemy)

@@ -68,10 +68,10 @@ public class EnemyMoveController : MonoBehaviour
 		}
 		// TestTimeDeltatime removes itself at once when a stable frame time was saved before, so
 		// the saved value is used here.
-		float f = PlayerPrefs.GetFloat("DentaTimeStable", -1f);
-		if (f != -1f && f != 0f)
+		float timeStable = PlayerPrefs.GetFloat("DentaTimeStable", -1f);
+		if (timeStable != -1f && timeStable != 0f)
 		{
-			SetSpeedEnemy(f);
+			SetSpeedEnemy(timeStable);
 		}
 	}
 
@@ -216,11 +216,11 @@ public class EnemyMoveController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// f is the stable frame time in seconds: the frame factor is 1 at 60 frames a second.
+	/// timeStable is the stable frame time in seconds: the frame factor is 1 at 60 frames a second.
 	/// </summary>
-	public void SetSpeedEnemy(float f)
+	public void SetSpeedEnemy(float timeStable)
 	{
-		testDevice = f * 60f;
+		testDevice = timeStable * 60f;
 		isTestTimeScale = true;
 	}
 }

@@ -14,10 +14,10 @@ public class TestTimeDeltatime : MonoBehaviour
 
     void Start()
     {
-        float f = PlayerPrefs.GetFloat("DentaTimeStable", -1f);
+        float timeStable = PlayerPrefs.GetFloat("DentaTimeStable", -1f);
         // A saved non-zero value means the measurement already ran, so the object removes itself
         // at once.
-        if (f != -1f && f != 0f)
+        if (timeStable != -1f && timeStable != 0f)
         {
             count = maxTime + 10;
             Destroy(gameObject);
