@@ -135,7 +135,7 @@ public class Enemy : MonoBehaviour
     {
         yield return new WaitForSeconds(timeWaiteBoat);
         float speedMoveCurrent = speedMove;
-        float tempRaDie = 2.3f;
+        float speedPerPoint = 2.3f;
         yield return new WaitForSeconds(timeDelay);
         EnemyMoveController.instan.AddNumberAndDisplayEnemy(-1);
 
@@ -180,14 +180,14 @@ public class Enemy : MonoBehaviour
                 // While stopped or under SlowAll the index is pulled back by the step that the end
                 // of this iteration adds again (at least 1) and the loop's own 1, so the enemy holds
                 // its path position.
-                tempStep = (int)(GetSpeedMove() * testDevice / tempRaDie);
+                tempStep = (int)(GetSpeedMove() * testDevice / speedPerPoint);
                 i -= (tempStep == 0 ? 1 : tempStep) + 1;
                 yield return null;
             }
             yield return new WaitForSeconds(0.001f);
             // Path step per iteration scales with current speed; e.g. speed 2, testDevice 3 gives
             // (int)(6/2.3) = 2 points. A zero result is forced to 1 so the loop always advances.
-            tempStep = (int)(GetSpeedMove() * testDevice / tempRaDie);
+            tempStep = (int)(GetSpeedMove() * testDevice / speedPerPoint);
             tempStep = tempStep == 0 ? 1 : tempStep;
             i += tempStep;
             
@@ -334,10 +334,10 @@ public class Enemy : MonoBehaviour
                 // The burning defence script sits three parents above the trigger collider; any
                 // lookup failure falls back to the base burn damage in the catch.
                 FireCrackerBurnFire fireCrackerBurnFireScript = colli.gameObject.transform.parent.transform.parent.transform.parent.gameObject.GetComponent<FireCrackerBurnFire>();
-                int levelIndexce = (int)(fireCrackerBurnFireScript.levelIndex * 1.5f) + 1;
+                int levelBurn = (int)(fireCrackerBurnFireScript.levelIndex * 1.5f) + 1;
                 // With L = (int)(level*1.5)+1, damage is (L*L-2L)*2 times the multiplier, floored
                 // at 1x; level 2 gives L=4, (16-8)*2 = 16x. Hellfire multiplies by 4.
-                float tempDamageBurn = (levelIndexce * levelIndexce - levelIndexce * 2);
+                float tempDamageBurn = (levelBurn * levelBurn - levelBurn * 2);
                 damageBurnFire = (tempDamageBurn <= 0 ? 1 : tempDamageBurn * 2) * multileDamageBurnFire;
                 if (fireCrackerBurnFireScript.isHellFiring)
                 {
